@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Factory that takes no input and returns one UIComponet.
+/// </summary>
+public delegate UIComponet BuildComHandle();

@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers fill their starting save values in InitDataContent.
+/// </summary>
+public interface ISaveDataContent
+{
+    void InitDataContent();
+}

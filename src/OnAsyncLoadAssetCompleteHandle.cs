@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Receives the loaded asset as a plain Object; handlers cast it themselves.
+/// </summary>
+public delegate void OnAsyncLoadAssetCompleteHandle(Object asset);
