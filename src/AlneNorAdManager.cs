@@ -227,4 +227,12 @@ public class AlneNorAdManager : MonoBehaviour
 			PlayerPrefs.SetInt (eventId, 1);
 		}
 	}
+
+	/// <summary>
+	/// An analytics event, sent like OnEvent.
+	/// </summary>
+	public void FBEvent(string eventId, bool isCountDevice)
+	{
+		OnEvent (eventId, isCountDevice);
+	}
 }

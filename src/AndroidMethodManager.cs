@@ -34,7 +34,8 @@ public class AndroidMethodManager : MonoBehaviour
 		androidMethod = new AndroidMethod ();
 	}
 
-	public void Vibrate(long[] pattern,bool isRepeat){
+	public void Vibrate(long[] pattern,bool isRepeat = false){
+		androidMethod.Vibrate (pattern,isRepeat);
 	}
 
 	public string GetCountry()

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using Sound;
 
 /// <summary>
 /// Traffic car state machine: drives forward, brakes on an obstacle ahead, backs off from

@@ -1,4 +1,3 @@
-using Game.DataHandle;
 using Sound;
 using UnityEngine;
 

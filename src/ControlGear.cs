@@ -2,6 +2,7 @@ using System;
 using CitySimulation;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using Sound;
 
 /// <summary>
 /// Touch gear lever. The handle Gear moves only along y between the slots P, R, N and D. Its x and

@@ -1,8 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
-using Spine.Unity;
-using Spine;
 
 
 public class ExplainDialog : UIDialog<ExplainDialog>

@@ -36,6 +36,11 @@ public class GameConfig {
     //复活弹框存在时间
     public const float ResurrectionDialogExistTime = 8f;
 
+    //AI车辆开始行驶前的等待时间
+    public static float AICarInitialTime = 2f;
+    //AI车辆换向后松开刹车的间隔时间
+    public static float AICarIntervalTime = 1f;
+
 	//关卡文件路径
 	public const string LevelObjFilePath = "Assets\\Resources\\LevelItem";
 
@@ -77,7 +82,9 @@ public class GameConfig {
 
 	//默认开启操作 0 右向控制  1 左向控制
 	//开启第一人称后 无论哪个都默认右向控制方向盘
-	public static NoviceGuideType NoviceGuideType = NoviceGuideType.GuideIng;
+	public static NoviceGuideType NoviceGuideType = NoviceGuideType.ControlGuide;
+	//关卡地图版本的新手引导步骤
+	public static NewNoviceGuideType NewNoviceGuideType;
 
 	public static float IsSoundOn = 1;
 	public static float IsBgmOn = 1;

@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using CitySimulation;
+using Sound;
 
 /// <summary>
 ///GameDialog主界面
@@ -269,7 +270,7 @@ public class GameDialog : UIDialog<GameDialog>
         _controlModeEmulation.EnableMode(_carPhoneInput);
         _gear.Enable(_carPhoneInput);
         _levelLight.InTheTask();
-        if (GameConfig.NoviceGuideType == GameConfig.eNoviceGuide.NoviceGuide)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
         {
             _txtLevel.text = LanguageManager.Instance.GetValue(4001019);
         }
@@ -291,7 +292,7 @@ public class GameDialog : UIDialog<GameDialog>
     public override void AfterShow()
     {
         base.AfterShow();
-        if (GameConfig.NoviceGuideType == GameConfig.eNoviceGuide.NoviceGuide)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
         {
             _objLevelInfo.gameObject.SetActive(false);
             _objLevelRadar.alpha = 0;
@@ -418,12 +419,12 @@ public class GameDialog : UIDialog<GameDialog>
         {
             if (isPointerDown)
             {
-                _imgGas.sprite = UITools.LoadSprite(GAS_DOWN_SPRITE_PATH);
+                _imgGas.sprite = UtilsTools.LoadSprite(GAS_DOWN_SPRITE_PATH);
                 _carPhoneInput.OpenThrottle();
             }
             else
             {
-                _imgGas.sprite = UITools.LoadSprite(GAS_UP_SPRITE_PATH);
+                _imgGas.sprite = UtilsTools.LoadSprite(GAS_UP_SPRITE_PATH);
                 _carPhoneInput.CloseThrottle();
             }
         }
@@ -431,7 +432,7 @@ public class GameDialog : UIDialog<GameDialog>
         {
             if (isPointerDown)
             {
-                _imgBrake.sprite = UITools.LoadSprite(BRAKE_DOWN_SPRITE_PATH);
+                _imgBrake.sprite = UtilsTools.LoadSprite(BRAKE_DOWN_SPRITE_PATH);
                 _carPhoneInput.OpenBake();
                 // Brake state is mirrored on the current vehicle's data as well as on the input
                 // object. Up and down must stay paired or the vehicle remains braking.
@@ -443,7 +444,7 @@ public class GameDialog : UIDialog<GameDialog>
             }
             else
             {
-                _imgBrake.sprite = UITools.LoadSprite(BRAKE_UP_SPRITE_PATH);
+                _imgBrake.sprite = UtilsTools.LoadSprite(BRAKE_UP_SPRITE_PATH);
                 _carPhoneInput.CloseBake();
                 VehicleManager.Instance.DicVehicleData[GameManager.Instance.CurVehicle].UnBrake();
             }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using CitySimulation;
 using UnityEngine.Purchasing;
-using Stores;
 using System.Linq;
+using Sound;
 
 
 /// <summary>
@@ -99,6 +99,8 @@ public class GameManager : BaseSinglton<GameManager>
     private Action<FailReason> TimeOverHandle;
     //当前使用关卡
     public int CurLevel { get; set; }
+    //当前关卡的AI车辆
+    public List<GameObject> DicAICars = new List<GameObject>();
     //当前游戏界面触控区域关卡数据
     private List<int> _listGameTouchArea = new List<int>();
     public List<int> ListGameTouchArea
@@ -261,6 +263,21 @@ public class GameManager : BaseSinglton<GameManager>
         UIDialog<LevelDialog>.Instance.ReloadLevelItem();
     }
     /// <summary>
+    /// 预览关卡
+    /// </summary>
+    public void Preview(int levelId)
+    {
+        LoadLevel(levelId).SetActive(true);
+        CurGameScene = LoadGameData.ShowGameScene(UtilsTools.FindLevelContent(levelId).GamingScene);
+    }
+    /// <summary>
+    /// 退出关卡预览
+    /// </summary>
+    public void ExitPreview()
+    {
+        ClearLevelObj();
+    }
+    /// <summary>
     /// 加载关卡
     /// </summary>
     private void LoadGameLevel()
@@ -268,6 +285,7 @@ public class GameManager : BaseSinglton<GameManager>
         if(_goLevel!=null)
         {
             Destroy(_goLevel);
+            DicAICars.Clear();
         }
         // Removes every cached preview level before the played level is instantiated separately
         // into _goLevel.
@@ -360,7 +378,7 @@ public class GameManager : BaseSinglton<GameManager>
         GameStateChange.Invoke(GameDialog.GameDialogState.Start, () =>
         {
             _isCountDownTime = true;
-            if (GameConfig.NoviceGuideType == NoviceGuideType.PlayGame)
+            if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
             {
                 UIDialog<GuideControlWindowDialog>.Instance.Show(() => {
                 UIDialog<ExplainDialog>.Instance.Show(ExplainType.GuideGear, () =>
@@ -510,6 +528,15 @@ public class GameManager : BaseSinglton<GameManager>
         }
     }
     /// <summary>
+    /// 退出游戏进入下一关
+    /// </summary>
+    public void ExitGameToNextLevel()
+    {
+        ExitGame();
+        CurLevel += 1;
+        Build();
+    }
+    /// <summary>
     /// 退出游戏
     /// </summary>
     private void ExitGame()
@@ -525,6 +552,7 @@ public class GameManager : BaseSinglton<GameManager>
         if (_goLevel != null)
         {
             Destroy(_goLevel);
+            DicAICars.Clear();
         }
         BaseSinglton<BgmSounds>.Instance.PlaySound(BgmSounds.BgmSoundType.Garage);
     }
@@ -643,7 +671,7 @@ public class GameManager : BaseSinglton<GameManager>
         //过关界面信息
         passLevelInfo = new PassLevelInfo(CurLevel, _gameTime);
         // During the guide, daily-task level and distance events are not raised.
-        if (GameConfig.NoviceGuideType != NoviceGuideType.PlayGame)
+        if (GameConfig.NoviceGuideType != NoviceGuideType.ControlGuide)
         {
             if(BaseSinglton<TaskManager>.Instance.OnLevelComplete!=null)
             {
@@ -660,7 +688,7 @@ public class GameManager : BaseSinglton<GameManager>
         BaseSinglton<BgmSounds>.Instance.PlaySound(BgmSounds.BgmSoundType.Settlement);
         // Finishing the guide level advances the guide to the vehicle-purchase step and shows the
         // license prompt instead of the success screen.
-        if (GameConfig.NoviceGuideType == NoviceGuideType.PlayGame)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
         {
             GameConfig.NoviceGuideType = NoviceGuideType.BuyVehicle;
             PlayerPrefsTools.SetIsCompleteGuide(NoviceGuideType.BuyVehicle);
@@ -684,7 +712,7 @@ public class GameManager : BaseSinglton<GameManager>
         HideArrowTips();
         // In guide mode every failure respawns the player through ReStartGuide. No life is spent,
         // no distance is reported and no failure screen is shown.
-        if (GameConfig.NoviceGuideType == NoviceGuideType.PlayGame)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
         {
             AlneNorAdManager.Instance.TrackEvent("nodoq1");
             ReStartGuide();
@@ -785,7 +813,7 @@ public class GameManager : BaseSinglton<GameManager>
             // while the car is being placed.
             CitySimulation.VehicleManager.Instance.CurVehicleImpact.CanImpact = true;
             _isCountDownTime = true;
-            if (GameConfig.NoviceGuideType == NoviceGuideType.PlayGame)
+            if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
             {
                 UIDialog<GuideWindowDialog>.Instance.Show(GuideType.GearD);
             }
@@ -823,7 +851,7 @@ public class GameManager : BaseSinglton<GameManager>
         CurTaskState = state;
         listMissionParkingItem[_currentMission].SetAnimState(_currentMission, CurTaskState);
         //引导新手操作
-        if (GameConfig.NoviceGuideType == NoviceGuideType.PlayGame)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
         {
             if (CurTaskState == MissionState.InTheTask)
             {
@@ -1043,7 +1071,7 @@ public class GameManager : BaseSinglton<GameManager>
     {
         // A target completes only when the car is ReadyComplete and the gearbox is in P. The
         // handler is NextMission, bound in BindMissionState.
-        if (CurTaskState == MissionState.ReadyComplete && CitySimulation.VehicleManager.Instance.CurGearBox != null&&CitySimulation.VehicleManager.Instance.CurGearBox.TransmissionGearSelector == GearBoxEx.TransmissionGearSelectors.P)
+        if (CurTaskState == MissionState.ReadyComplete && CitySimulation.VehicleManager.Instance.CurGearBox != null&&CitySimulation.VehicleManager.Instance.CurGearBox.TransmissionGearSelector == TransmissionGearSelector.P)
         {
             if (OnCompleteCurrentTaskHandle != null)
             {

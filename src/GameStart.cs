@@ -25,7 +25,7 @@ public class GameStart : MonoBehaviour
 
         UIDialog<StartDialog>.Instance.ShowByAnim();
         // The tutorial opens over the start dialog only when no guide step is saved.
-        if (GameConfig.NoviceGuideType == NoviceGuideType.None)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
         {
             UIDialog<GuideWindowDialog>.Instance.Show(GuideType.Start);
         }

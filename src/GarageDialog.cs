@@ -1,5 +1,4 @@
 using CitySimulation;
-using Excel;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -7,6 +6,7 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 
 using UnityEngine.UI;
+using Sound;
 
 public class GarageDialog : UIDialog<GarageDialog>
 {
@@ -461,7 +461,7 @@ public class GarageDialog : UIDialog<GarageDialog>
         // dot objects are shared across entries.
         foreach (var temp in _listLimitVehicles) _dicGarageVehicleInfo[temp].Conceal();
         // 是否从关卡结算界面进入
-        if (_garageInFrom == GarageInFromTypes.Levels)
+        if (_garageInFrom == GarageInFromTypes.Level)
         {
             List<VehicleContent.VehicleLevels> list = UtilsTools.FindLevelContent(BaseSinglton<GameManager>.Instance.CurLevel).VehicleLevelLimit;
             List<VehicleManager.Vehicles> temp = new List<VehicleManager.Vehicles>();
@@ -616,7 +616,7 @@ public class GarageDialog : UIDialog<GarageDialog>
 
                 // Returning to the level screen also restores the game scene. Lobby entry only
                 // reopens the main dialog.
-                if (_garageInFrom == GarageInFromTypes.Levels)
+                if (_garageInFrom == GarageInFromTypes.Level)
                 {
                     // 播放关卡UI_IN
                     UIDialog<LevelDialog>.Instance.Show(BaseSinglton<GameManager>.Instance.CurLevelContent.LevelType);
@@ -978,7 +978,7 @@ public class GarageDialog : UIDialog<GarageDialog>
             if (SaveDataManager.Instance.VehicleCanUpdate(BaseSinglton<GameManager>.Instance.CurVehicle, false)) _btnGameTimeUpgrade.interactable = true;
             else _btnGameTimeUpgrade.interactable = false;
 
-            if (_garageInFrom == GarageInFromTypes.Levels)
+            if (_garageInFrom == GarageInFromTypes.Level)
             {
                 _btnStart.gameObject.SetActive(true);
             }

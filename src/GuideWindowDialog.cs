@@ -1,27 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-
-/// <summary>
-/// Steps of the new-player guide; the Pointer values are the in-game arrow variants that finish by
-/// reacting to a real gear change or brake.
-/// </summary>
-public enum GuideType
-{
-    Start,
-    GearD,
-    Brake,
-    GearP,
-    UnGearP,
-    ObtainLicense,
-    Level,
-    Garage,
-    ObtainReward,
-    PointerGearD,
-    PointerGearR,
-    PointerBrake,
-    PointerGearP,
-    UnPointerGearP
-}
+using Sound;
 
 public class GuideWindowDialog : UIDialog<GuideWindowDialog>
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Sirenix.OdinInspector;
 /// <summary>
 /// 关卡表
 /// </summary>

@@ -4,6 +4,7 @@ using UnityEngine.UI;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Sound;
 
 public class LevelDialog : UIDialog<LevelDialog>
 {

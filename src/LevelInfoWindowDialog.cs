@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Sound;
 
 /// <summary>
 /// Info dialog for one level. Open it through ShowWithParam so _curLevelItem is set before
@@ -136,7 +137,7 @@ public class LevelInfoWindowDialog : UIDialog<LevelInfoWindowDialog>
             {
                 // Interstitial only on the first entry of the day and not on a novice login. The
                 // flag is cleared so it shows at most once that day.
-                if (GameConfig.IsFirstInToday&&!GameConfig.IsNoviceLogin)
+                if (GameConfig.IsFirstInToday&&!GameConfig.IsFirstIn)
                 {
                     AlneNorAdManager.Instance.ShowInterstitial(AlneNorSdk.PAGE_HOME,"");
                     PlayerPrefsTools.IsFirstInToday = false;

@@ -2,6 +2,7 @@ using DataVersion10;
 using System;
 using UnityEngine;
 using UnityEngine.UI;
+using Sound;
 
 /// <summary>
 /// Level tile in the level dialog: shows lock state, best time and state colour, and plays the

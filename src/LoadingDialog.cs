@@ -200,7 +200,7 @@ public class LoadingDialog : UIDialog<LoadingDialog>
         {
             // Set to -1 so the next scene is started only once.
             _curProcess = -1.0f;
-            if (GameConfig.NoviceGuideType == ENoviceGuideType.Standard)
+            if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
             {
                 TimerManager.Instance.StartCoroutine(ShowGame());
             }

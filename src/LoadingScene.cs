@@ -1,12 +1,8 @@
 using System;
-using Game.DataHandle;
-using Language;
 using SceneMoudle;
 using Sound;
-using UI;
 using UnityEngine;
 using UnityEngine.UI;
-using AlneNorADSDK;
 
 /// <summary>
 /// Each frame loads one dialog, then one vehicle step. After that it hands off to a SceneLoader,

@@ -1,6 +1,7 @@
 using UnityEngine;
 
 using UnityEngine.UI;
+using Sound;
 
 /// <summary>
 /// Main menu dialog. Every mode button plays the shared out animation first, and the screen switch

@@ -1,5 +1,5 @@
 /// <summary>
-/// Values 0 to 4 by order; CompleteBaseGuide is last, at 4.
+/// Values 0 to 5 by order; CompleteBaseGuide is at 4. OpenShopPanel, at 5, is a step that nothing sets.
 /// </summary>
 public enum NoviceGuideType
 {
@@ -8,4 +8,5 @@ public enum NoviceGuideType
     BuyVehicle2,
     Start,
     CompleteBaseGuide,
+    OpenShopPanel,
 }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using Sound;
 
 /// <summary>
 /// Options pop-up. Toggle edits stay local until Save, which persists sound, music, view, steering
@@ -151,7 +152,7 @@ public class OptionsWindowDialog : UIDialog<OptionsWindowDialog>
 
         // During the shop-panel guide step the guide window is hidden while options are open and
         // shown again in AfterHide.
-        if (GameConfig.NoviceGuideType == NoviceGuideManager.NoviceGuideType.OpenShopPanel)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.OpenShopPanel)
         {
             UIDialog<GuideWindowDialog>.Instance.Hide();
         }
@@ -194,7 +195,7 @@ public class OptionsWindowDialog : UIDialog<OptionsWindowDialog>
         base.AfterShow();
         // During the shop-panel guide step the steering toggle is locked; every other show
         // re-enables it, so both branches are needed.
-        if (GameConfig.NoviceGuideType == NoviceGuideManager.NoviceGuideType.OpenShopPanel)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.OpenShopPanel)
         {
             _toggleSteer.interactable = false;
         }
@@ -207,7 +208,7 @@ public class OptionsWindowDialog : UIDialog<OptionsWindowDialog>
     public override void AfterHide()
     {
         base.AfterHide();
-        if (GameConfig.NoviceGuideType == NoviceGuideManager.NoviceGuideType.OpenShopPanel)
+        if (GameConfig.NoviceGuideType == NoviceGuideType.OpenShopPanel)
         {
             UIDialog<GuideWindowDialog>.Instance.Show(true);
         }
@@ -227,8 +228,8 @@ public class OptionsWindowDialog : UIDialog<OptionsWindowDialog>
     {
         isSoundOpen = PlayerPrefsTools.SoundSwitchIsOn;
         isBgmOpen = PlayerPrefsTools.MusicSwitchIsOn;
-        isViewLeft = PlayerPrefsTools.CabLeftOrRight();
-        isSteerLeft = PlayerPrefsTools.SteerLeftOrRight();
+        isViewLeft = PlayerPrefsTools.CabLeftOrRight(false);
+        isSteerLeft = PlayerPrefsTools.SteerLeftOrRight(false);
 
         if (isSoundOpen)
         {
@@ -360,7 +361,7 @@ public class OptionsWindowDialog : UIDialog<OptionsWindowDialog>
             {
                 changeView = true;
                 isViewLeft = _toggleView.isOn;
-                PlayerPrefsTools.CabLeftOrRight(isLeftView:isViewLeft);
+                PlayerPrefsTools.CabLeftOrRight(true, isViewLeft);
                 GameConfig.IsRightView = _toggleView.isOn;
                 if (_showFromType == ShowFromType.Game)
                 {
@@ -372,7 +373,7 @@ public class OptionsWindowDialog : UIDialog<OptionsWindowDialog>
             {
                 changeView = true;
                 isSteerLeft = _toggleSteer.isOn;
-                PlayerPrefsTools.SteerLeftOrRight(isLeftView: isSteerLeft);
+                PlayerPrefsTools.SteerLeftOrRight(true, isSteerLeft);
                 if (_showFromType == ShowFromType.Game)
                 {
                     UIDialog<GameDialog>.Instance.LoadSteerAndGasPos();

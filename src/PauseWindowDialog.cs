@@ -107,7 +107,7 @@ public class PauseWindowDialog : UIDialog<PauseWindowDialog >
     private void AnimInEnd()
     {
         // The interstitial waits until the in-animation has finished.
-        AlneNorAdManager.Instance.ShowInterstitial(AlneNorSdk.PAGE_PAUSE, iid: "4xa4yz");
+        AlneNorAdManager.Instance.ShowInterstitial(AlneNorSdk.PAGE_PAUSE, onEventId: "4xa4yz");
     }
 
     /// <summary>
@@ -123,7 +123,7 @@ public class PauseWindowDialog : UIDialog<PauseWindowDialog >
                 break;
             case AnimEndType.Garage:
                 BaseSinglton<GameManager>.Instance.CompleteDistanceTask();
-                BaseSinglton<GameManager>.Instance.ExitGameToMenu(isNormal: true);
+                BaseSinglton<GameManager>.Instance.ExitGameToMenu(isExitToGarage: true);
                 LoadGameData.ShowGarageScene();
                 break;
         }

@@ -1,6 +1,4 @@
-using Script.norsavel.ui;
 using System.Collections.Generic;
-using QX_Frame;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -1,5 +1,3 @@
-using Script.norsavel.ui;
-using QX_Frame;
 using UnityEngine;
 using UnityEngine.UI;
 

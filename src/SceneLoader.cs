@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
-using Language;
 using SceneMoudle;
-using UI;
 using UnityEngine;
 
 /// <summary>

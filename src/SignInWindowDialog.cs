@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using CitySimulation;
-using QX_Frame;
 using UnityEngine;
 using UnityEngine.UI;
 

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
 using CitySimulation;
+using Sound;
 
 /// <summary>
 /// 主菜单弹窗

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using CitySimulation;
-using QiXun.Ad;
+using Sound;
 
 public class SuccessWindowDialog : UIDialog<SuccessWindowDialog>
 {
@@ -131,9 +131,9 @@ public class SuccessWindowDialog : UIDialog<SuccessWindowDialog>
         BaseSinglton<UISounds>.Instance.PlaySound(UISounds.UISoundType.UI_Clap);
         _txtGameTime.text = UtilsTools.TimeToStringFormat(_passLevelInfo.PassTime, true);
 
-        // There is no next button on the last normal level. Any other level shows the energy its
-        // next level will cost.
-        if (BaseSinglton<GameManager>.Instance.CurLevel != UtilsTools.MaxLevel(LevelContent.LevelTypes.Normal))
+        // There is no next button on the last level of its type. Any other level shows the energy
+        // its next level will cost.
+        if (BaseSinglton<GameManager>.Instance.CurLevel != UtilsTools.MaxLevel(BaseSinglton<GameManager>.Instance.CurLevelContent.LevelType))
         {
             _btnNext.gameObject.SetActive(true);
             _txtNextLevelConsume.text = UtilsTools.FindLevelContent(BaseSinglton<GameManager>.Instance.CurLevel + 1).ConsumeEnergy.ToString();
@@ -188,7 +188,7 @@ public class SuccessWindowDialog : UIDialog<SuccessWindowDialog>
             /// <summary>
             /// 奇讯广告奖励场景展示，奇迅播放接口
             /// </summary>
-            QiXunAdManager.Instance.OnEvent("rlr81i",true);
+            AlneNorAdManager.Instance.OnEvent("rlr81i",true);
 
             GameConfig.SuccessTimes = 0;
         }
@@ -198,7 +198,7 @@ public class SuccessWindowDialog : UIDialog<SuccessWindowDialog>
         /// <summary>
         /// 成功界面Banner显示
         /// </summary>
-        QiXunAdManager.Instance.ShowBanner(QiXunSdk.TOP, "1zwjrs");
+        AlneNorAdManager.Instance.ShowBanner(AlneNorSdk.TOP, "1zwjrs");
     }
 
     public void ShowByAnim(PassLevelInfo passLevelInfo)
@@ -286,7 +286,7 @@ public class SuccessWindowDialog : UIDialog<SuccessWindowDialog>
         base.AfterHide();
         _itemTopPart.Hide();
         TimerManager.Instance.UpdateEvent -= Update;
-        QiXunAdManager.Instance.HideBanner();
+        AlneNorAdManager.Instance.HideBanner();
 
     }
 
@@ -297,7 +297,7 @@ public class SuccessWindowDialog : UIDialog<SuccessWindowDialog>
         {
             if (GameConfig.IsShowNextLevelAd)
             {
-                QiXunAdManager.Instance.ShowInterstitial(QiXunSdk.PAGE_SUCCESS, "qo7nim");
+                AlneNorAdManager.Instance.ShowInterstitial(AlneNorSdk.PAGE_SUCCESS, "qo7nim");
             }
 
             UIDialog<LevelGiftWindowDialog>.Instance.Show(_passLevelInfo.IsFirstPass, _hasClickBtn, () =>
@@ -312,7 +312,7 @@ public class SuccessWindowDialog : UIDialog<SuccessWindowDialog>
         {
             if (GameConfig.IsShowNextLevelAd)
             {
-                QiXunAdManager.Instance.ShowInterstitial(QiXunSdk.PAGE_SUCCESS, "gmjhcz");
+                AlneNorAdManager.Instance.ShowInterstitial(AlneNorSdk.PAGE_SUCCESS, "gmjhcz");
             }
 
             // _hasClickBtn tells the gift dialog whether an earlier button already opened it. It
@@ -353,7 +353,7 @@ public class SuccessWindowDialog : UIDialog<SuccessWindowDialog>
             // The success callback adds PassReward once more, because the base reward is counted
             // outside this screen. Raising _finalMoneyValue to double makes Update count the shown
             // value up to match, and the ad part is hidden so the offer cannot be taken twice.
-            QiXunAdManager.Instance.ShowVideo(QiXunSdk.PAGE_DOUBLE, delegate (int value)
+            AlneNorAdManager.Instance.ShowVideo(AlneNorSdk.PAGE_DOUBLE, delegate (int value)
             {
                 _objAdPart.SetActive(false);
                 PlayerPrefsTools.MoneyPlusOrMinus(_passLevelInfo.PassReward);

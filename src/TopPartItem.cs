@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using UnityEngine.UI;
+using Sound;
 
 /// <summary>
 /// 顶部信息

@@ -21,6 +21,7 @@ public class VehicleContent : BaseContent
         /// </summary>
         Especial,
         None,
+        SemiTrailerTruck,
     }
 
     public enum VehicleTypes

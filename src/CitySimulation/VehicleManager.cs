@@ -1,12 +1,8 @@
-using CityDataConst;
 using EVP;
-using Maps.Transportation;
-using SavingData;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Utils;
 
 namespace CitySimulation
 {

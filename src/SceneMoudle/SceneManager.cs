@@ -1,9 +1,6 @@
-using Language;
-using UI;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.Video;
 
 namespace SceneMoudle
 {

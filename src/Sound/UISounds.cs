@@ -30,7 +30,8 @@ namespace Sound
             Car_RadarMid,
             Car_RadarFast,
             Car_ShiftGears,
-            Car_Impact
+            Car_Impact,
+            Car_Trumpet
         }
 
         /// <summary>
@@ -65,6 +66,7 @@ namespace Sound
             _soundLoader.OrderSound(4001007);
             _soundLoader.OrderSound(4001008);
             _soundLoader.OrderSound(4001009);
+            _soundLoader.OrderSound(4001010);
         }
 
         public override void Build()
@@ -145,6 +147,9 @@ namespace Sound
                     break;
                 case UISoundType.Car_Impact:
                     _soundLoader.Play(4001009, delay);
+                    break;
+                case UISoundType.Car_Trumpet:
+                    _soundLoader.Play(4001010, delay);
                     break;
             }
         }

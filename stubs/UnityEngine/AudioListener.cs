@@ -1,0 +1,7 @@
+// Stand-in for Unity's AudioListener: a marker component; nothing is heard.
+namespace UnityEngine
+{
+    public class AudioListener : Behaviour
+    {
+    }
+}

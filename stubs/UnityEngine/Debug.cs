@@ -1,0 +1,31 @@
+// Stand-in for Unity's Debug: each log call writes one line to standard error; drawing does nothing.
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        public static void Log(object message)
+        {
+            Console.Error.WriteLine(message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Console.Error.WriteLine("Warning: " + message);
+        }
+
+        public static void LogError(object message)
+        {
+            Console.Error.WriteLine("Error: " + message);
+        }
+
+        public static void DrawLine(Vector3 start, Vector3 end, Color color)
+        {
+        }
+
+        public static void DrawRay(Vector3 start, Vector3 dir)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for Unity IAP's GooglePlay: the store's name.
+namespace UnityEngine.Purchasing
+{
+    public static class GooglePlay
+    {
+        public const string Name = "GooglePlay";
+    }
+}

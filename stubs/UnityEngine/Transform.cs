@@ -1,0 +1,308 @@
+// Stand-in for Unity's Transform: position, rotation and scale of an object, local to its
+// parent and in the world; the parent and ordered children; Find by path; child enumeration.
+//
+// Transform.Find on a placeholder (rule 4 of the stand-in) makes the children it is asked for.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        [SerializeField]
+        internal Vector3 m_LocalPosition;
+        [SerializeField]
+        internal Quaternion m_LocalRotation = Quaternion.identity;
+        [SerializeField]
+        internal Vector3 m_LocalScale = Vector3.one;
+
+        internal Transform _parent;
+        internal readonly List<Transform> _children = new List<Transform>();
+
+        internal Transform()
+        {
+        }
+
+        #region Hierarchy
+
+        public Transform parent
+        {
+            get => _parent;
+            set => SetParent(value, true);
+        }
+
+        public Transform root => _parent == null ? this : _parent.root;
+
+        public int childCount => _children.Count;
+
+        public Transform GetChild(int index)
+        {
+            return _children[index];
+        }
+
+        public void SetParent(Transform p)
+        {
+            SetParent(p, true);
+        }
+
+        /// <summary>Moves this under p (null: to the scene root), keeping its world placement if asked.</summary>
+        public void SetParent(Transform p, bool worldPositionStays)
+        {
+            if (p == _parent)
+            {
+                return;
+            }
+            Vector3 pos = position;
+            Quaternion rot = rotation;
+            Vector3 scale = lossyScale;
+            bool wasActive = _gameObject.activeInHierarchy;
+            bool wasKept = root._gameObject._dontDestroyOnLoad;
+            if (_parent != null)
+            {
+                _parent._children.Remove(this);
+            }
+            _parent = p;
+            if (p != null)
+            {
+                p._children.Add(this);
+            }
+            else
+            {
+                _gameObject._dontDestroyOnLoad = wasKept;
+            }
+            if (worldPositionStays)
+            {
+                position = pos;
+                rotation = rot;
+                Vector3 ps = p == null ? Vector3.one : p.lossyScale;
+                m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+            }
+            bool isActive = _gameObject.activeInHierarchy;
+            if (_gameObject.IsLive && wasActive != isActive)
+            {
+                if (isActive)
+                {
+                    Engine.Activate(_gameObject);
+                }
+                else
+                {
+                    Engine.Deactivate(_gameObject);
+                }
+            }
+        }
+
+        /// <summary>The descendant at a path of child names ("a/b/c"), inactive ones included; null if none.</summary>
+        public Transform Find(string n)
+        {
+            Transform t = this;
+            foreach (string part in n.Split('/'))
+            {
+                Transform next = null;
+                foreach (Transform child in t._children)
+                {
+                    if (child.name == part)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null && t._gameObject._placeholder)
+                {
+                    next = t.MakePlaceholderChild(part);
+                }
+                if (next == null)
+                {
+                    return null;
+                }
+                t = next;
+            }
+            return t;
+        }
+
+        private Transform MakePlaceholderChild(string childName)
+        {
+            GameObject go = new GameObject(childName, _gameObject._asset);
+            go._placeholder = true;
+            if (this is RectTransform)
+            {
+                MakeRect(go);
+            }
+            go._transform._parent = this;
+            _children.Add(go._transform);
+            return go._transform;
+        }
+
+        /// <summary>Gives the object a RectTransform in place of its Transform, keeping its place and children.</summary>
+        internal static RectTransform MakeRect(GameObject go)
+        {
+            Transform old = go._transform;
+            RectTransform rt = new RectTransform();
+            rt._gameObject = go;
+            rt.m_LocalPosition = old.m_LocalPosition;
+            rt.m_LocalRotation = old.m_LocalRotation;
+            rt.m_LocalScale = old.m_LocalScale;
+            rt._parent = old._parent;
+            if (old._parent != null)
+            {
+                old._parent._children[old._parent._children.IndexOf(old)] = rt;
+            }
+            foreach (Transform child in old._children)
+            {
+                child._parent = rt;
+                rt._children.Add(child);
+            }
+            go._transform = rt;
+            go._components[0] = rt;
+            old._destroyed = true;
+            return rt;
+        }
+
+        public int GetSiblingIndex()
+        {
+            return _parent == null ? 0 : _parent._children.IndexOf(this);
+        }
+
+        public void SetSiblingIndex(int index)
+        {
+            if (_parent != null)
+            {
+                _parent._children.Remove(this);
+                _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
+            }
+        }
+
+        public void SetAsFirstSibling()
+        {
+            SetSiblingIndex(0);
+        }
+
+        public void SetAsLastSibling()
+        {
+            SetSiblingIndex(int.MaxValue);
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<Transform>(_children).GetEnumerator();
+        }
+
+        #endregion
+
+        #region Placement
+
+        public Vector3 localPosition
+        {
+            get => m_LocalPosition;
+            set => m_LocalPosition = value;
+        }
+
+        public Quaternion localRotation
+        {
+            get => m_LocalRotation;
+            set => m_LocalRotation = value;
+        }
+
+        public Vector3 localScale
+        {
+            get => m_LocalScale;
+            set => m_LocalScale = value;
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get => m_LocalRotation.eulerAngles;
+            set => m_LocalRotation = Quaternion.Euler(value);
+        }
+
+        public Vector3 position
+        {
+            get => _parent == null ? m_LocalPosition : _parent.TransformPoint(m_LocalPosition);
+            set => m_LocalPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
+        }
+
+        public Quaternion rotation
+        {
+            get => _parent == null ? m_LocalRotation : _parent.rotation * m_LocalRotation;
+            set => m_LocalRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+        }
+
+        public Vector3 eulerAngles
+        {
+            get => rotation.eulerAngles;
+            set => rotation = Quaternion.Euler(value);
+        }
+
+        internal Vector3 lossyScale => _parent == null ? m_LocalScale : Vector3.Scale(_parent.lossyScale, m_LocalScale);
+
+        public Vector3 forward
+        {
+            get => rotation * Vector3.forward;
+            set => rotation = Quaternion.LookRotation(value);
+        }
+
+        public Vector3 right => rotation * Vector3.right;
+
+        public Vector3 up => rotation * Vector3.up;
+
+        public Vector3 TransformPoint(Vector3 p)
+        {
+            Vector3 inParent = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
+            return _parent == null ? inParent : _parent.TransformPoint(inParent);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 p)
+        {
+            Vector3 inParent = _parent == null ? p : _parent.InverseTransformPoint(p);
+            Vector3 v = Quaternion.Inverse(m_LocalRotation) * (inParent - m_LocalPosition);
+            return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+        }
+
+        public Vector3 TransformDirection(Vector3 direction)
+        {
+            return rotation * direction;
+        }
+
+        private static float Div(float a, float b)
+        {
+            return b == 0f ? 0f : a / b;
+        }
+
+        /// <summary>Turns by Euler angles about its own axes.</summary>
+        public void Rotate(Vector3 eulers)
+        {
+            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+        }
+
+        /// <summary>Turns by angle degrees about an axis of its own.</summary>
+        public void Rotate(Vector3 axis, float angle)
+        {
+            m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
+        }
+
+        /// <summary>Turns by angle degrees about a world axis through a world point, moving and turning.</summary>
+        public void RotateAround(Vector3 point, Vector3 axis, float angle)
+        {
+            Quaternion q = Quaternion.AngleAxis(angle, axis);
+            position = point + q * (position - point);
+            rotation = q * rotation;
+        }
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
+        }
+
+        public void LookAt(Transform target)
+        {
+            LookAt(target.position);
+        }
+
+        /// <summary>Moves along its own axes.</summary>
+        public void Translate(Vector3 translation)
+        {
+            position += TransformDirection(translation);
+        }
+
+        #endregion
+    }
+}

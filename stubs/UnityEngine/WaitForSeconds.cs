@@ -1,0 +1,13 @@
+// Stand-in for Unity's WaitForSeconds: a coroutine waits this much scaled game time.
+namespace UnityEngine
+{
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float _seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            _seconds = seconds;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for Unity's WaitUntil: a coroutine waits until the predicate is true.
+using System;
+
+namespace UnityEngine
+{
+    public sealed class WaitUntil
+    {
+        internal readonly Func<bool> _predicate;
+
+        public WaitUntil(Func<bool> predicate)
+        {
+            _predicate = predicate;
+        }
+    }
+}
