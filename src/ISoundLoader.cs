@@ -1,0 +1,14 @@
+/// <summary>
+/// What SoundManager asks of every loader it keeps: follow the sound and music switches.
+/// </summary>
+public interface ISoundLoader
+{
+    void SetSoundMute(bool isMute);
+
+    void SetMusicMute(bool isMute);
+
+    /// <summary>
+    /// Called when the loader goes away.
+    /// </summary>
+    void LoaderDestroy();
+}

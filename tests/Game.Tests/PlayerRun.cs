@@ -1,0 +1,52 @@
+using System.Diagnostics;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// Starts the built player as its own process (the game's statics live for one run), feeds it
+    /// commands and returns what it printed.
+    /// </summary>
+    public sealed class PlayerRun : IDisposable
+    {
+        /// <summary>
+        /// The run's data folder: the save file and PlayerPrefs.
+        /// </summary>
+        public string DataFolder { get; } = Directory.CreateTempSubdirectory("game-tests-").FullName;
+
+        public string Errors { get; private set; } = "";
+
+        public string Run(params string[] commands)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("dotnet")
+            {
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
+            start.ArgumentList.Add("--data");
+            start.ArgumentList.Add(DataFolder);
+            using Process process = Process.Start(start);
+            Task<string> errors = process.StandardError.ReadToEndAsync();
+            Task<string> output = process.StandardOutput.ReadToEndAsync();
+            foreach (string command in commands)
+            {
+                process.StandardInput.WriteLine(command);
+            }
+            process.StandardInput.Close();
+            process.WaitForExit();
+            Errors = errors.Result;
+            return output.Result;
+        }
+
+        /// <summary>
+        /// Boots to the title screen: loading, every dialog and vehicle, the Game scene.
+        /// </summary>
+        public const string Boot = "wait 5";
+
+        public void Dispose()
+        {
+            Directory.Delete(DataFolder, true);
+        }
+    }
+}
