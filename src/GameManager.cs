@@ -285,11 +285,11 @@ public class GameManager : BaseSinglton<GameManager>
         if(_goLevel!=null)
         {
             Destroy(_goLevel);
-            DicAICars.Clear();
         }
         // Removes every cached preview level before the played level is instantiated separately
         // into _goLevel.
         ClearLevelObj();
+        DicAICars.Clear();
         //显示对应的游戏场景
         CurGameScene=LoadGameData.ShowGameScene(UtilsTools.FindLevelContent(CurLevel).GamingScene);
         var goRoofTop = CurGameScene.transform.Find("Top");
@@ -378,6 +378,11 @@ public class GameManager : BaseSinglton<GameManager>
         GameStateChange.Invoke(GameDialog.GameDialogState.Start, () =>
         {
             _isCountDownTime = true;
+            //关卡AI车辆开始行驶
+            foreach (GameObject aiCar in DicAICars)
+            {
+                aiCar.GetComponent<AutoDrive>().Begin();
+            }
             if (GameConfig.NoviceGuideType == NoviceGuideType.ControlGuide)
             {
                 UIDialog<GuideControlWindowDialog>.Instance.Show(() => {

@@ -2,7 +2,9 @@
 // active self and in hierarchy, tag, layer, static Find and SendMessage.
 //
 // A placeholder (rule 4 of the stand-in: a missing Resources prefab, its children and their
-// clones) adds a concrete component type that GetComponent asks for and is missing.
+// clones) adds a concrete component type that GetComponent asks for and is missing, except a
+// behaviour that binds itself (a static BuildBind that adds it and runs its Init): the code adds
+// those, so no real prefab holds one.
 using System;
 using System.Collections.Generic;
 
@@ -112,7 +114,7 @@ namespace UnityEngine
         public Component GetComponent(Type type)
         {
             Component found = FindComponent(type);
-            if (found == null && _placeholder && IsConcreteComponent(type))
+            if (found == null && _placeholder && IsConcreteComponent(type) && type.GetMethod("BuildBind") == null)
             {
                 return AddComponent(type);
             }

@@ -14,10 +14,11 @@ namespace UnityEngine
             return min + (max - min) * value;
         }
 
-        /// <summary>An int in min..max, max excluded (min if max is not above it).</summary>
+        /// <summary>An int in min..max, max excluded; the two are swapped when max is below min, and min
+        /// is returned when they are equal.</summary>
         public static int Range(int min, int max)
         {
-            return max > min ? _random.Next(min, max) : min;
+            return max > min ? _random.Next(min, max) : max < min ? _random.Next(max, min) : min;
         }
     }
 }

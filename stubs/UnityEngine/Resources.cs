@@ -62,7 +62,11 @@ namespace UnityEngine
         {
             if (type == typeof(Object) || type == typeof(GameObject))
             {
-                return new GameObject(name, true) { _placeholder = true };
+                // A RectTransform from the start (it is a Transform too), so that code holding the
+                // transform of a UI placeholder keeps it when it asks for its RectTransform.
+                GameObject go = new GameObject(name, true) { _placeholder = true };
+                Transform.MakeRect(go);
+                return go;
             }
             if (type == typeof(TextAsset))
             {

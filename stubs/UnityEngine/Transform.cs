@@ -1,7 +1,8 @@
 // Stand-in for Unity's Transform: position, rotation and scale of an object, local to its
 // parent and in the world; the parent and ordered children; Find by path; child enumeration.
 //
-// Transform.Find on a placeholder (rule 4 of the stand-in) makes the children it is asked for.
+// Transform.Find and GetChild on a placeholder (rule 4 of the stand-in) make the children they are
+// asked for (GetChild names them by their index).
 using System.Collections;
 using System.Collections.Generic;
 
@@ -37,6 +38,10 @@ namespace UnityEngine
 
         public Transform GetChild(int index)
         {
+            while (_gameObject._placeholder && _children.Count <= index)
+            {
+                MakePlaceholderChild(_children.Count.ToString());
+            }
             return _children[index];
         }
 

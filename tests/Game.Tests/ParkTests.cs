@@ -1,0 +1,60 @@
+namespace Game.Tests
+{
+    public class ParkTests
+    {
+        private const string Gas = "GameDialog/ControlPart/ControlGas/PointerHandle";
+        private const string Brake = "GameDialog/ControlPart/ControlBrake/PointerHandle";
+        private const string GearD = "GameDialog/ControlPart/ControlGear/GearState/GearD/SelectPos";
+        private const string GearP = "GameDialog/ControlPart/ControlGear/GearState/GearP/SelectPos";
+
+        /// <summary>
+        /// A fresh install: the tutorial level played to its bay, the licence, the first car bought
+        /// in the garage, and the garage's Start into level 1.
+        /// </summary>
+        private static readonly string[] ToFirstLevel =
+        {
+            PlayerRun.Boot, "click GuideWindowDialog/UIWindow/GuideStart/BtnStart", "wait 8",
+            "click GuideControlWindowDialog/Btn", "wait 5", "click GuideWindowDialog/UIWindow/GuideGear/ArrowGearD/Btn",
+            "down " + Gas, "wait 3", "up " + Gas, "down " + Brake, "up " + Brake,
+            "click GuideWindowDialog/UIWindow/GuideGear/ArrowGearP/Btn", "wait 3",
+            "click GuideWindowDialog/UIWindow/ObtainLicense/BtnSure", "wait 3",
+            "click GuideWindowDialog/UIWindow/GuideGarage/GuideArrow/Btn", "wait 4",
+            "click GarageDialog/BottomPart/ObtainCarPart/BtnBuy", "wait 3", "click GetCarDialog/BtnSure", "wait 3",
+            "click GarageDialog/BottomPart/ObtainCarPart/BtnPlay", "wait 8",
+        };
+
+        [Fact]
+        public void ParkingInTheBayPassesTheLevelAndUnlocksTheNext()
+        {
+            using PlayerRun player = new PlayerRun();
+            string played = player.Run(ToFirstLevel.Concat(new[] {
+                "click " + GearD, "down " + Gas, "wait 3", "up " + Gas, "down " + Brake, "up " + Brake,
+                "click " + GearP, "wait 4", "show SuccessWindowDialog/MiddlePart" }).ToArray());
+            string saved = player.Run(PlayerRun.Boot, "click StartDialog/UIWindow/BtnStart", "wait 2",
+                "click MainDialog/MiddlePart/ModeList/BtnMainLevel", "wait 4", "show LevelDialog");
+
+            Assert.Contains("MiddlePart/TxtBonus: \"First clear reward\"", played);
+            Assert.Contains("MiddlePart/TxtBonusValue: \"200\"", played);
+            // 1500 from the licence, less 1000 for the car, plus the reward.
+            Assert.Contains("LevelDialog/TopPart/InfoMoney/TxtValue: \"700\"", saved);
+            Assert.Contains("LevelDialog/MiddlePart/Chapter/TxtState: \"Progress 1/10\"", saved);
+            Assert.Contains("LevelDialog/BottomPart/UITitle/TxtName: \"Level 2\"", saved);
+        }
+
+        [Fact]
+        public void CrashingRespawnsTheCarAndRunningOutOfTimeFailsTheLevel()
+        {
+            using PlayerRun player = new PlayerRun();
+            string output = player.Run(ToFirstLevel.Concat(new[] {
+                "click " + GearD, "down " + Gas, "wait 7", "up " + Gas,
+                "show GameDialog/InteriorPart/LevelInfo/Durable", "pos Car(Clone)", "show FailureWindowDialog",
+                "wait 90", "show FailureWindowDialog/MiddlePart" }).ToArray());
+
+            // Running into the parked AI car costs a life and puts the car back at the start.
+            Assert.Contains("Durable/TxtValue: \"2\"", output);
+            Assert.Contains("Car(Clone): pos 0.00 0.00 0.00", output);
+            Assert.Contains("error: no active object FailureWindowDialog\n", output.Replace("\r", ""));
+            Assert.Contains("MiddlePart/TxtTime: \"Time's up\"", output);
+        }
+    }
+}
