@@ -241,6 +241,7 @@ public class MainDialog : UIDialog<MainDialog>
     public override void AfterHide()
     {
         base.AfterHide();
+        TimerManager.Instance.UpdateEvent -= Update;
 
         //hide top part
         _itemTopPart.Hide();

@@ -254,6 +254,10 @@ public class SaveDataManager
 
         TnewData newData = new TnewData();
 
+        // Published before the copy, as CreateData does: the copy loads the content tables, whose
+        // reads start GameConfig's initialisers, and those read Data.
+        Data = newData as DataVersion10.SaveDataContent;
+
         newData.CopyData(lastData);
 
         return newData;

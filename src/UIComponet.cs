@@ -36,6 +36,8 @@ public abstract class UIComponet : IUIComponet
         {
             T reused = (T)recycled.Pop();
             reused.ComTran.SetParent(parent, false);
+            // Last under the parent, where a new item would go, so a list keeps its order.
+            reused.ComTran.SetAsLastSibling();
             reused.ComGo.SetActive(true);
             reused.Init();
             return reused;

@@ -1,0 +1,32 @@
+namespace Game.Tests
+{
+    public class AdsTests
+    {
+        [Fact]
+        public void RewardedVideoPaysOnceWhenTheDeviceReportsItWatched()
+        {
+            using PlayerRun player = new PlayerRun();
+            EnergyTests.PrepareDriver(player, 10);
+            string output = EnergyTests.DriveLevelOne(player, "key V", "wait 6",
+                "click SuccessWindowDialog/VideoPart/BtnVideo", "wait 1", "show SuccessWindowDialog/MiddlePart/TxtBonusValue",
+                "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 3", "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 1",
+                "show SuccessWindowDialog/MiddlePart/TxtBonusValue", "show SuccessWindowDialog/VideoPart");
+
+            // The first pass of level 1 pays 200; the watched video pays it once more.
+            Assert.Equal(new[] { "TxtBonusValue: \"200\"", "TxtBonusValue: \"400\"", "error: no active object SuccessWindowDialog/VideoPart" },
+                output.TrimEnd().Split('\n').Select(line => line.TrimEnd()));
+            Assert.Contains("Money\t400", File.ReadAllLines(Path.Combine(player.DataFolder, "PlayerPrefs.txt")));
+        }
+
+        [Fact]
+        public void ExitDialogAnsweredOneQuitsTheGame()
+        {
+            using PlayerRun player = new PlayerRun();
+            string output = player.Run(PlayerRun.Boot, "send AlneNorSdkCallback ExitCallback 0", "show StartDialog/UIWindow/BtnStart",
+                "send AlneNorSdkCallback ExitCallback 1", "show StartDialog/UIWindow/TxtVersion");
+
+            Assert.Contains("BtnStart: button", output);
+            Assert.DoesNotContain("TxtVersion", output);
+        }
+    }
+}
