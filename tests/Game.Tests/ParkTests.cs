@@ -8,20 +8,9 @@ namespace Game.Tests
         private const string GearP = "GameDialog/ControlPart/ControlGear/GearState/GearP/SelectPos";
 
         /// <summary>
-        /// A fresh install: the tutorial level played to its bay, the licence, the first car bought
-        /// in the garage, and the garage's Start into level 1.
+        /// A fresh install: the tutorial, the first car bought and the garage's Drive into level 1.
         /// </summary>
-        private static readonly string[] ToFirstLevel =
-        {
-            PlayerRun.Boot, "click GuideWindowDialog/UIWindow/GuideStart/BtnStart", "wait 8",
-            "click GuideControlWindowDialog/Btn", "wait 5", "click GuideWindowDialog/UIWindow/GuideGear/ArrowGearD/Btn",
-            "down " + Gas, "wait 3", "up " + Gas, "down " + Brake, "up " + Brake,
-            "click GuideWindowDialog/UIWindow/GuideGear/ArrowGearP/Btn", "wait 3",
-            "click GuideWindowDialog/UIWindow/ObtainLicense/BtnSure", "wait 3",
-            "click GuideWindowDialog/UIWindow/GuideGarage/GuideArrow/Btn", "wait 4",
-            "click GarageDialog/BottomPart/ObtainCarPart/BtnBuy", "wait 3", "click GetCarDialog/BtnSure", "wait 3",
-            "click GarageDialog/BottomPart/ObtainCarPart/BtnPlay", "wait 8",
-        };
+        private static readonly string[] ToFirstLevel = Tutorial.ToOwnCar.Then("click GarageDialog/BottomPart/ObtainCarPart/BtnPlay", "wait 8");
 
         [Fact]
         public void ParkingInTheBayPassesTheLevelAndUnlocksTheNext()
