@@ -11,7 +11,7 @@ namespace Player
 {
     /// <summary>
     /// The start's commands, one per line:
-    ///   click PATH, down PATH, up PATH, drag PATH DX DY, key NAME, type PATH TEXT,
+    ///   click PATH, down PATH, up PATH, drag PATH DX DY [X Y], key NAME, type PATH TEXT,
     ///   send OBJECT METHOD [ARG], wait SECONDS, show [PATH], pos PATH, quit.
     /// PATH names an active object by the end of its hierarchy path. Pointer events reach the
     /// first object up the hierarchy that handles them, as Unity's event system does, and none
@@ -110,7 +110,7 @@ namespace Player
 
         /// <summary>
         /// Down, begin-drag, the move spread over a few frames (with the finger's touch), end-drag
-        /// and up.
+        /// and up. The finger starts on the object's centre, or X, Y pixels off it (a wheel's rim).
         /// </summary>
         private void Drag(string[] words)
         {
@@ -121,6 +121,10 @@ namespace Player
             }
             Vector2 step = new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)) / DragFrames;
             PointerEventData eventData = NewEventData(target);
+            if (words.Length > 5)
+            {
+                eventData.position += new Vector2(float.Parse(words[4], CultureInfo.InvariantCulture), float.Parse(words[5], CultureInfo.InvariantCulture));
+            }
             Host.SetTouches(new Touch { fingerId = 0, position = eventData.position, phase = TouchPhase.Began });
             Execute(target, (IPointerDownHandler h) => h.OnPointerDown(eventData));
             Execute(target, (IBeginDragHandler h) => h.OnBeginDrag(eventData));

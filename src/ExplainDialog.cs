@@ -17,9 +17,6 @@ public class ExplainDialog : UIDialog<ExplainDialog>
 	GameObject _mask;
 
 	private const float GuideGearExistTime = 3;
-	/// <summary>
-	/// The countdown in AfterShow does not read this value.
-	/// </summary>
 	private const float MultiTargetExistTime = 4F;
 
 	private float _existTime;
@@ -97,7 +94,7 @@ public class ExplainDialog : UIDialog<ExplainDialog>
 				_txtTxt1.text = LanguageManager.Instance.GetValue(4001007);
 				break;
 			case ExplainType.MultiTarget:
-				_existTime = GuideGearExistTime;
+				_existTime = MultiTargetExistTime;
 				_mask.gameObject.SetActive(false);
 				_canvasGroup.blocksRaycasts = false;
 				_txtTxt1.text = LanguageManager.Instance.GetValue(4001008);

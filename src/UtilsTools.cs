@@ -44,7 +44,7 @@ public static class UtilsTools
     }
 
     /// <summary>
-    /// The last normal level id of each chapter, in chapter order.
+    /// The last normal level id of each chapter that a next chapter follows, in chapter order.
     /// </summary>
     public static List<int> FindLastNormalLevelPerChapter()
     {
@@ -53,6 +53,7 @@ public static class UtilsTools
             .GroupBy(x => x.Value.Chapter)
             .OrderBy(g => g.Key)
             .Select(g => g.Max(x => x.Key))
+            .Where(id => id != MaxLevel(LevelContent.LevelTypes.Normal))
             .ToList();
     }
 

@@ -6,8 +6,8 @@ namespace Game.Tests
         public void RewardedVideoPaysOnceWhenTheDeviceReportsItWatched()
         {
             using PlayerRun player = new PlayerRun();
-            EnergyTests.PrepareDriver(player, 10);
-            string output = EnergyTests.DriveLevelOne(player, "key V", "wait 6",
+            Career.PrepareDriver(player, 10);
+            string output = Career.DriveLevelOne(player, "key V", "wait 6",
                 "click SuccessWindowDialog/VideoPart/BtnVideo", "wait 1", "show SuccessWindowDialog/MiddlePart/TxtBonusValue",
                 "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 3", "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 1",
                 "show SuccessWindowDialog/MiddlePart/TxtBonusValue", "show SuccessWindowDialog/VideoPart");

@@ -4,37 +4,12 @@ namespace Game.Tests
     {
         private static readonly string[] ShowEnergy = { PlayerRun.Boot, "click StartDialog/UIWindow/BtnStart", "wait 2", "show MainDialog/TopPart/InfoEnergy" };
 
-        /// <summary>
-        /// Goes from the title through the career list and the garage into level 1, which costs 2
-        /// energy, then runs the given commands.
-        /// </summary>
-        internal static string DriveLevelOne(PlayerRun player, params string[] then)
-        {
-            return player.Run(new[] { PlayerRun.Boot, "click StartDialog/UIWindow/BtnStart", "wait 2", "click MainDialog/MiddlePart/ModeList/BtnMainLevel", "wait 6",
-                "click LevelDialog/BottomPart/BtnNext", "wait 3", "click ObtainCarPart/BtnPlay", "wait 5" }.Concat(then).ToArray());
-        }
-
-        /// <summary>
-        /// A save past the tutorial that owns the first car and holds the given energy.
-        /// </summary>
-        internal static void PrepareDriver(PlayerRun player, int energy)
-        {
-            File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.txt"), "GuideStep\t4\n");
-            player.Run(PlayerRun.Boot);
-            SaveFile.Change(player.DataFolder, data =>
-            {
-                data.Energy = energy;
-                data.LastRecoveryEnergyTime = DateTime.Now;
-                data.VehicleSaveDatas[CitySimulation.VehicleManager.Vehicles.FreeLife].IsUnlock = true;
-            });
-        }
-
         [Fact]
         public void DriveSpendsTheLevelsEnergyAndTooLittleOpensTheShop()
         {
             using PlayerRun player = new PlayerRun();
-            PrepareDriver(player, 3);
-            string output = DriveLevelOne(player, "click GameDialog/ButtonPart/BtnPause", "wait 2",
+            Career.PrepareDriver(player, 3);
+            string output = Career.DriveLevelOne(player, "click GameDialog/ButtonPart/BtnPause", "wait 2",
                 "click PauseWindowDialog/BottomPart/BtnExit", "wait 2", "click ConfirmWindowDialog/UIWindow/BtnYes", "wait 4",
                 "show GarageDialog/TopPart/InfoEnergy", "click ObtainCarPart/BtnPlay", "wait 2", "show RechargeWindowDialog/UIWindow/Txt1");
 

@@ -2,11 +2,6 @@ namespace Game.Tests
 {
     public class ParkTests
     {
-        private const string Gas = "GameDialog/ControlPart/ControlGas/PointerHandle";
-        private const string Brake = "GameDialog/ControlPart/ControlBrake/PointerHandle";
-        private const string GearD = "GameDialog/ControlPart/ControlGear/GearState/GearD/SelectPos";
-        private const string GearP = "GameDialog/ControlPart/ControlGear/GearState/GearP/SelectPos";
-
         /// <summary>
         /// A fresh install: the tutorial, the first car bought and the garage's Drive into level 1.
         /// </summary>
@@ -17,8 +12,8 @@ namespace Game.Tests
         {
             using PlayerRun player = new PlayerRun();
             string played = player.Run(ToFirstLevel.Concat(new[] {
-                "click " + GearD, "down " + Gas, "wait 3", "up " + Gas, "down " + Brake, "up " + Brake,
-                "click " + GearP, "wait 4", "show SuccessWindowDialog/MiddlePart" }).ToArray());
+                "click " + Career.GearD, "down " + Career.Gas, "wait 3", "up " + Career.Gas, "down " + Career.Brake, "up " + Career.Brake,
+                "click " + Career.GearP, "wait 4", "show SuccessWindowDialog/MiddlePart" }).ToArray());
             string saved = player.Run(PlayerRun.Boot, "click StartDialog/UIWindow/BtnStart", "wait 2",
                 "click MainDialog/MiddlePart/ModeList/BtnMainLevel", "wait 4", "show LevelDialog");
 
@@ -35,7 +30,7 @@ namespace Game.Tests
         {
             using PlayerRun player = new PlayerRun();
             string output = player.Run(ToFirstLevel.Concat(new[] {
-                "click " + GearD, "down " + Gas, "wait 7", "up " + Gas,
+                "click " + Career.GearD, "down " + Career.Gas, "wait 7", "up " + Career.Gas,
                 "show GameDialog/InteriorPart/LevelInfo/Durable", "pos Car(Clone)", "show FailureWindowDialog",
                 "wait 90", "show FailureWindowDialog/MiddlePart" }).ToArray());
 

@@ -21,8 +21,8 @@ namespace Game.Tests
         public void ConfirmRunsItsActionOnlyOnYes()
         {
             using PlayerRun player = new PlayerRun();
-            EnergyTests.PrepareDriver(player, 10);
-            string output = EnergyTests.DriveLevelOne(player, "click GameDialog/ButtonPart/BtnPause", "wait 2",
+            Career.PrepareDriver(player, 10);
+            string output = Career.DriveLevelOne(player, "click GameDialog/ButtonPart/BtnPause", "wait 2",
                 "click PauseWindowDialog/BottomPart/BtnExit", "wait 1", "show ConfirmWindowDialog/UIWindow/TxtTitle",
                 "click ConfirmWindowDialog/UIWindow/BtnNo", "wait 2", "show ConfirmWindowDialog", "show PauseWindowDialog/BottomPart/BtnExit",
                 "click PauseWindowDialog/BottomPart/BtnExit", "wait 1", "click ConfirmWindowDialog/UIWindow/BtnYes", "wait 4",

@@ -23,7 +23,7 @@ namespace Game.Tests
         public void WinningALevelCompletesAClearTaskWhoseRewardIsClaimedOnce()
         {
             using PlayerRun player = new PlayerRun();
-            EnergyTests.PrepareDriver(player, 10);
+            Career.PrepareDriver(player, 10);
             SaveFile.Change(player.DataFolder, data =>
             {
                 data.DailyTasks.Clear();
@@ -33,7 +33,7 @@ namespace Game.Tests
                 }
                 data.DailyTasks[2].TaskCompleteTimes = 2;
             });
-            string output = EnergyTests.DriveLevelOne(player, "key V", "wait 6", "click SuccessWindowDialog/TopPart/BtnBack", "wait 8",
+            string output = Career.DriveLevelOne(player, "key V", "wait 6", "click SuccessWindowDialog/TopPart/BtnBack", "wait 8",
                 "click GarageDialog/TopPart/BtnMission", "wait 1", "show MissionWindowDialog/UIWindow/MissionList",
                 "click MissionItem/BtnComplete", "click MissionWindowDialog/UIWindow/BtnClose", "wait 2",
                 "click GarageDialog/TopPart/BtnMission", "wait 1", "show MissionWindowDialog/UIWindow/MissionList", "show GarageDialog/TopPart/InfoEnergy");

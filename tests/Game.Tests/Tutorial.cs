@@ -14,7 +14,7 @@ namespace Game.Tests
         {
             PlayerRun.Boot, "click StartDialog/UIWindow/BtnStart", "wait 2",
             "click MainDialog/MiddlePart/ModeList/BtnMainLevel", "wait 8",
-            "click GuideControlWindowDialog/Btn", "wait 4",
+            "click GuideControlWindowDialog/Btn", "wait 5",
             "click GuideGear/ArrowGearD/Btn", "down ControlGas/PointerHandle", "wait 1.5", "up ControlGas/PointerHandle", "wait 1",
             "down ControlBrake/PointerHandle", "wait 1", "up ControlBrake/PointerHandle",
             "click GuideGear/ArrowGearP/Btn", "wait 4",
@@ -35,11 +35,7 @@ namespace Game.Tests
         /// <summary>
         /// A level started from the garage and quit at once through pause: back on the garage.
         /// </summary>
-        public static readonly string[] DriveAndQuit =
-        {
-            "click ObtainCarPart/BtnPlay", "wait 1.2", "click ButtonPart/BtnPause", "wait 0.2",
-            "click PauseWindowDialog/BottomPart/BtnExit", "wait 0.1", "click ConfirmWindowDialog/UIWindow/BtnYes", "wait 1.2",
-        };
+        public static readonly string[] DriveAndQuit = new[] { "click ObtainCarPart/BtnPlay", "wait 1.2" }.Then(Career.Quit);
 
         /// <summary>
         /// Then Drive (the tutorial's end, 2 energy), quitting that level and back from its

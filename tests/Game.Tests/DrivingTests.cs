@@ -1,0 +1,81 @@
+using System.Globalization;
+
+namespace Game.Tests
+{
+    public class DrivingTests
+    {
+        [Fact]
+        public void PedalsGearTapsAndTheLeverDriveTheCarBothWays()
+        {
+            using PlayerRun player = new PlayerRun();
+            Career.PrepareDriver(player, 10);
+            string output = Career.DriveLevelOne(player,
+                "click " + Career.GearR, "down " + Career.Gas, "wait 1", "pos Car(Clone)", "pos InteriorDashboard/MPHPointer",
+                "up " + Career.Gas, "down " + Career.Brake, "wait 1", "pos Car(Clone)", "pos InteriorDashboard/MPHPointer", "wait 1", "pos Car(Clone)", "up " + Career.Brake,
+                "click " + Career.GearP, "drag ControlGear/Gear 0 -100", "wait 2", "pos Car(Clone)");
+            float[] z = Career.Z(output, "Car(Clone)");
+            string[] needle = output.Split('\n').Where(line => line.StartsWith("InteriorDashboard/MPHPointer")).Select(line => line.TrimEnd().Split(' ').Last()).ToArray();
+
+            // R and the gas pedal back the car away from its spot; the speed needle turns clockwise.
+            Assert.True(z[0] < -0.2f, output);
+            Assert.True(float.Parse(needle[0], CultureInfo.InvariantCulture) > 300, output);
+            // The brake holds it still and the needle drops back to 0.
+            Assert.Equal(z[1], z[2]);
+            Assert.Equal("0.0", needle[1]);
+            // A drag of the lever: on the blank panel every slot sits at one spot, so the lever reads D
+            // (the first slot it checks) and the car creeps forward at idle.
+            Assert.True(z[3] > z[2] + 0.2f, output);
+        }
+
+        [Fact]
+        public void SteeringWheelTurnsTheCar()
+        {
+            using PlayerRun player = new PlayerRun();
+            Career.PrepareDriver(player, 10);
+            string output = Career.DriveLevelOne(player, "click " + Career.GearD, "down " + Career.Gas,
+                "drag ControlSteeringWheel/ImgSteering -200 200 200 0", "wait 1", "pos Car(Clone)");
+
+            // Turned to the left while driving: the heading is no longer straight ahead.
+            Assert.DoesNotContain("Car(Clone): pos 0.00 0.00", output);
+            Assert.DoesNotMatch(@"Car\(Clone\): pos .* rot 0\.0 0\.0 0\.0", output);
+        }
+
+        [Fact]
+        public void CameraButtonSwitchesToTheCockpitForTheRestOfTheSession()
+        {
+            using PlayerRun player = new PlayerRun();
+            Career.PrepareDriver(player, 10);
+            string output = Career.DriveLevelOne(player, new[] {
+                "pos Car(Clone)/BackMirrorCam", "click ButtonPart/BtnCamera", "pos Car(Clone)/BackMirrorCam", "pos InteriorBottom/A-pillarR" }.Then(Career.Quit).Then(
+                "click ObtainCarPart/BtnPlay", "wait 5", "pos Car(Clone)/BackMirrorCam", "click ButtonPart/BtnCamera", "pos Car(Clone)/BackMirrorCam"));
+            string second = Career.DriveLevelOne(player, "pos Car(Clone)/BackMirrorCam");
+
+            // Third person first; the cockpit turns the rear-view mirrors on and shows the left
+            // A-pillar only (the cab is on the left by default).
+            Assert.Equal(new[] {
+                "error: no active object Car(Clone)/BackMirrorCam",
+                "Car(Clone)/BackMirrorCam:", "error: no active object InteriorBottom/A-pillarR",
+                "Car(Clone)/BackMirrorCam:", "error: no active object Car(Clone)/BackMirrorCam" },
+                output.TrimEnd().Split('\n').Select(line => line.Split(" pos ")[0].TrimEnd()));
+            // The view is kept for the next level but not saved: a new run starts in third person.
+            Assert.StartsWith("error: no active object Car(Clone)/BackMirrorCam", second);
+        }
+
+        [Fact]
+        public void LeavingTheBayUndoesReadyAndParkOutsideItCompletesNothing()
+        {
+            using PlayerRun player = new PlayerRun();
+            Career.PrepareDriver(player, 10);
+            string output = Career.DriveLevelOne(player, Career.IntoTheBay.Then(
+                "pos TaskParking(Clone)/TaskParkingCurrent", "pos PointingGuideGear/ArrowBrake",
+                "click " + Career.GearR, "down " + Career.Gas, "wait 2", "up " + Career.Gas, "click " + Career.GearP, "wait 3",
+                "pos TaskParking(Clone)/TaskParkingCurrent", "pos PointingGuideGear/ArrowBrake", "show SuccessWindowDialog"));
+
+            // All four wheels in: the bay reads ready and level 1 points at the brake.
+            Assert.Contains("error: no active object TaskParking(Clone)/TaskParkingCurrent\nPointingGuideGear/ArrowBrake: pos", output);
+            // Backed out and put in P: the bay is the current target again and nothing completes.
+            Assert.Contains("TaskParking(Clone)/TaskParkingCurrent: pos 0.00 0.00 6.00", output);
+            Assert.EndsWith("error: no active object PointingGuideGear/ArrowBrake\nerror: no active object SuccessWindowDialog", output.TrimEnd());
+        }
+    }
+}
