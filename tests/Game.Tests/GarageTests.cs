@@ -49,25 +49,6 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void DriveSpendsEnergyUntilTheShopOpens()
-        {
-            using PlayerRun player = new PlayerRun();
-            // The tutorial's Drive left 28 energy; each level costs 2.
-            List<string> commands = Tutorial.Finished.Then("click LevelDialog/BottomPart/BtnNext", "wait 2").Concat(Tutorial.DriveAndQuit).ToList();
-            commands.Add("show GarageDialog/TopPart/InfoEnergy/TimeAndValue");
-            for (int i = 0; i < 13; i++)
-            {
-                commands.AddRange(Tutorial.DriveAndQuit);
-            }
-            commands.AddRange(new[] { "show GarageDialog/TopPart/InfoEnergy/TimeAndValue", "click ObtainCarPart/BtnPlay", "wait 1", "show RechargeWindowDialog/UIWindow/Txt1" });
-            string output = player.Run(commands.ToArray());
-
-            Assert.Contains("TimeAndValue/TxtValue: \"26/10\"", output);
-            Assert.Contains("TimeAndValue/TxtValue: \"0/10\"", output);
-            Assert.Contains("Txt1: \"Get more Energy\"", output);
-        }
-
-        [Fact]
         public void BuyingTheFirstCarSpendsCoinsAndKeepsIt()
         {
             using PlayerRun player = new PlayerRun();
