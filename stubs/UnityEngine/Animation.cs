@@ -71,11 +71,6 @@ namespace UnityEngine
             return State(name).enabled;
         }
 
-        /// <summary>Nothing is drawn, so sampling applies nothing.</summary>
-        public void Sample()
-        {
-        }
-
         /// <summary>Moves every playing clip on by one frame: Time.deltaTime × its speed.</summary>
         internal static void AdvanceAll()
         {

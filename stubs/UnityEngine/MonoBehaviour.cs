@@ -31,10 +31,5 @@ namespace UnityEngine
         {
             Engine.StopCoroutine(this, routine);
         }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopAllCoroutines(this);
-        }
     }
 }

@@ -162,28 +162,13 @@ namespace UnityEngine
             return rt;
         }
 
-        public int GetSiblingIndex()
-        {
-            return _parent == null ? 0 : _parent._children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
+        public void SetAsLastSibling()
         {
             if (_parent != null)
             {
                 _parent._children.Remove(this);
-                _parent._children.Insert(Mathf.Clamp(index, 0, _parent._children.Count), this);
+                _parent._children.Add(this);
             }
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
 
         public IEnumerator GetEnumerator()
@@ -262,11 +247,6 @@ namespace UnityEngine
             return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
         }
 
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
         private static float Div(float a, float b)
         {
             return b == 0f ? 0f : a / b;
@@ -290,22 +270,6 @@ namespace UnityEngine
             Quaternion q = Quaternion.AngleAxis(angle, axis);
             position = point + q * (position - point);
             rotation = q * rotation;
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            rotation = Quaternion.LookRotation(worldPosition - position, Vector3.up);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        /// <summary>Moves along its own axes.</summary>
-        public void Translate(Vector3 translation)
-        {
-            position += TransformDirection(translation);
         }
 
         #endregion

@@ -12,11 +12,6 @@ namespace UnityEngine.Events
             _listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            _listeners.Remove(call);
-        }
-
         public void RemoveAllListeners()
         {
             _listeners.Clear();
