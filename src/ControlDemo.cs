@@ -6,7 +6,7 @@ public class ControlDemo : MonoBehaviour
     void Start()
     {
        // Start runs once, so the level dialog opens when the scene starts.
-       UIDialog<LevelDialog>.Instance.Show(true, 0);
+       UIDialog<LevelDialog>.Instance.Show(LevelContent.LevelTypes.Normal);
 
     }
 

@@ -1,9 +1,6 @@
 /// <summary>
-/// Init runs once when the singleton is first built; Build sets it up for use.
+/// A singleton of the game.
 /// </summary>
 public interface IBaseSinglton
 {
-    void Init();
-
-    void Build();
 }

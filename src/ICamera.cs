@@ -1,15 +1,6 @@
-using UnityEngine;
-
 /// <summary>
-/// A game camera that can start and stop rendering and be shown or hidden.
+/// A game camera.
 /// </summary>
 public interface ICamera
 {
-    Camera Camera { get; }
-
-    void OpenRender();
-
-    void CloseRender();
-
-    void SetVisble(bool isVisible);
 }

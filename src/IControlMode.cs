@@ -1,9 +1,6 @@
 /// <summary>
-/// A driving control that can be switched on for a car's phone input and off again.
+/// A driving control for a car's phone input.
 /// </summary>
 public interface IControlMode
 {
-    void EnableMode(CarPhoneInput carPhoneInput);
-
-    void DisEnableMode();
 }

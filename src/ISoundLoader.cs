@@ -6,9 +6,4 @@ public interface ISoundLoader
     void SetSoundMute(bool isMute);
 
     void SetMusicMute(bool isMute);
-
-    /// <summary>
-    /// Called when the loader goes away.
-    /// </summary>
-    void LoaderDestroy();
 }

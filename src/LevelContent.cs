@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Sirenix.OdinInspector;
 /// <summary>
 /// 关卡表
 /// </summary>

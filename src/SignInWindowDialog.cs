@@ -38,10 +38,6 @@ public class SignInWindowDialog : UIDialog<SignInWindowDialog>
 
     private SignInContent _signInContent;       //当前天签到内容
 
-    /// <summary>
-    /// Items are added on every AfterShow and never cleared, so a second showing appends another
-    /// seven items.
-    /// </summary>
     private readonly List<SignInItem> ListSignInItem = new List<SignInItem>();
     #endregion
 
@@ -82,6 +78,12 @@ public class SignInWindowDialog : UIDialog<SignInWindowDialog>
     /// </summary>
     void InitSignInItem()
     {
+        foreach (var item in ListSignInItem)
+        {
+            item.Recycle();
+        }
+        ListSignInItem.Clear();
+
         for (int i = 1; i < 4; i++)
         {
             SignInItem item = UIComponet.CreateInstance<SignInItem>(UIComType.SignInItem, _itemNode1);

@@ -1,17 +1,14 @@
-// Stand-in for Unity's Collision: the other collider of a contact and the relative velocity.
+// Stand-in for Unity's Collision: the other collider of a contact.
 namespace UnityEngine
 {
     public class Collision
     {
-        internal Collision(Collider collider, Vector3 relativeVelocity)
+        internal Collision(Collider collider)
         {
             this.collider = collider;
-            this.relativeVelocity = relativeVelocity;
         }
 
         /// <summary>The collider that was hit.</summary>
         public Collider collider { get; }
-
-        public Vector3 relativeVelocity { get; }
     }
 }

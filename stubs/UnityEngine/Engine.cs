@@ -447,7 +447,7 @@ namespace UnityEngine
             _pendingSceneOperation = null;
             if (!_sceneBuilders.TryGetValue(sceneName, out Action builder))
             {
-                Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings.");
+                Debug.LogError("LoadScene: the start registered no scene named '" + sceneName + "'");
                 return;
             }
             foreach (GameObject go in _gameObjects.ToArray())

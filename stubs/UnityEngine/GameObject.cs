@@ -224,7 +224,7 @@ namespace UnityEngine
         {
             if (!Engine.SendMessageToAll(this, methodName, value))
             {
-                Debug.LogError("SendMessage " + methodName + " has no receiver!");
+                Debug.LogError("SendMessage: no behaviour on '" + name + "' has " + methodName);
             }
         }
 

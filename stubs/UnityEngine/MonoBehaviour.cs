@@ -16,7 +16,7 @@ namespace UnityEngine
         {
             if (!gameObject.activeInHierarchy)
             {
-                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                Debug.LogError("StartCoroutine on '" + name + "', which is not active: not started");
                 return null;
             }
             return Engine.StartCoroutine(this, routine);

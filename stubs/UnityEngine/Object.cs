@@ -137,7 +137,7 @@ namespace UnityEngine
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go.transform.parent != null)
             {
-                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                Debug.LogWarning("DontDestroyOnLoad on '" + go.name + "', which has a parent: not kept");
                 return;
             }
             go._dontDestroyOnLoad = true;

@@ -156,15 +156,8 @@ namespace UnityEngine
 
         private static void SendTo(Collider self, Collider other, string message, bool isTrigger)
         {
-            object argument = other;
+            object argument = isTrigger ? other : new Collision(other);
             Rigidbody body = self.attachedRigidbody;
-            if (!isTrigger)
-            {
-                Rigidbody otherBody = other.attachedRigidbody;
-                Vector3 velocity = body != null ? body.velocity : Vector3.zero;
-                Vector3 otherVelocity = otherBody != null ? otherBody.velocity : Vector3.zero;
-                argument = new Collision(other, velocity - otherVelocity);
-            }
             Engine.SendMessageToAll(self.gameObject, message, argument);
             if (body != null && body.gameObject != self.gameObject)
             {

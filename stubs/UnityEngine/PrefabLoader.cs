@@ -74,15 +74,7 @@ namespace UnityEngine
             Transform t = root.transform;
             foreach (string part in path.Split('/'))
             {
-                Transform next = null;
-                foreach (Transform child in t._children)
-                {
-                    if (child.name == part)
-                    {
-                        next = child;
-                        break;
-                    }
-                }
+                Transform next = t.Find(part);
                 if (next == null)
                 {
                     next = new GameObject(part, true).transform;

@@ -1,54 +1,49 @@
 // Stand-in for Unity's Rect: a 2D rectangle by position and size.
-using System;
-
 namespace UnityEngine
 {
-    [Serializable]
     public struct Rect
     {
-        [SerializeField]
-        private float m_XMin;
-        [SerializeField]
-        private float m_YMin;
-        [SerializeField]
-        private float m_Width;
-        [SerializeField]
-        private float m_Height;
+        private float _left;
+        private float _bottom;
+        private float _width;
+        private float _height;
 
         public Rect(float x, float y, float width, float height)
         {
-            m_XMin = x;
-            m_YMin = y;
-            m_Width = width;
-            m_Height = height;
+            _left = x;
+            _bottom = y;
+            _width = width;
+            _height = height;
         }
 
-        public float width => m_Width;
+        public float width => _width;
 
-        public float height => m_Height;
+        public float height => _height;
 
+        /// <summary>Moves the left edge; the right edge stays.</summary>
         public float xMin
         {
-            get => m_XMin;
+            get => _left;
             set
             {
-                m_Width += m_XMin - value;
-                m_XMin = value;
+                _width += _left - value;
+                _left = value;
             }
         }
 
+        /// <summary>Moves the bottom edge; the top edge stays.</summary>
         public float yMin
         {
-            get => m_YMin;
+            get => _bottom;
             set
             {
-                m_Height += m_YMin - value;
-                m_YMin = value;
+                _height += _bottom - value;
+                _bottom = value;
             }
         }
 
-        public float xMax => m_XMin + m_Width;
+        public float xMax => _left + _width;
 
-        public float yMax => m_YMin + m_Height;
+        public float yMax => _bottom + _height;
     }
 }

@@ -46,12 +46,13 @@ namespace Game.Tests
             using PlayerRun player = new PlayerRun();
             string output = player.Run(PlayerRun.Boot, "key G", "wait 1", "show",
                 "click StartDialog/UIWindow/BtnStart", "wait 2", "click MainDialog/TopPart/BtnBack", "wait 3", "key G", "wait 1", "show",
-                "click StartDialog/UIWindow/BtnStart", "wait 2", "key G", "wait 1", "show SignInWindowDialog/UIWindow/SignInList");
+                "click StartDialog/UIWindow/BtnStart", "wait 2", "key G", "wait 1", "show SignInWindowDialog/UIWindow/SignInList",
+                "click SignInWindowDialog/UIWindow/BtnClose", "wait 2", "key G", "wait 1", "show SignInWindowDialog/UIWindow/SignInList");
             string[] shows = output.Split("SignInList/SignIn4To7/SignInItem/UITitle/TxtName: \"Day 7\"");
 
             Assert.DoesNotContain("SignInWindowDialog", output);
-            // One press shows the seven days once.
-            Assert.Equal(2, shows.Length);
+            // Each press shows the seven days once, a second opening too.
+            Assert.Equal(3, shows.Length);
         }
     }
 }
