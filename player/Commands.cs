@@ -11,15 +11,21 @@ namespace Player
 {
     /// <summary>
     /// The start's commands, one per line:
-    ///   click PATH, down PATH, up PATH, drag PATH DX DY [X Y], key NAME, type PATH TEXT,
-    ///   send OBJECT METHOD [ARG], wait SECONDS, show [PATH], pos PATH, quit.
-    /// PATH names an active object by the end of its hierarchy path. Pointer events reach the
-    /// first object up the hierarchy that handles them, as Unity's event system does, and none
-    /// reach an object under a CanvasGroup that blocks no raycasts.
+    ///   click PATH, down PATH, up PATH, drag PATH DX DY [X Y], pinch PATH D, key NAME,
+    ///   type PATH TEXT, send OBJECT METHOD [ARG], wait SECONDS, show [PATH], pos PATH, quit.
+    /// PATH names an active object by the end of its hierarchy path; "#N" after it picks the N-th
+    /// of them in the order Show prints them. Pointer events reach the first object up the
+    /// hierarchy that handles them, as Unity's event system does, and none reach an object under a
+    /// CanvasGroup that blocks no raycasts.
     /// </summary>
     public class Commands
     {
         private const int DragFrames = 5;
+
+        /// <summary>
+        /// How far apart, in pixels, a pinch's fingers go down (more for one that brings them together).
+        /// </summary>
+        private const float PinchGap = 200;
 
         private readonly TextWriter _out;
 
@@ -29,9 +35,23 @@ namespace Player
         }
 
         /// <summary>
-        /// Runs one command; false once the run should end.
+        /// Runs one command; false once the run should end. An exception the game throws in it is
+        /// written to standard error, as the player logs it, and the run goes on.
         /// </summary>
         public bool Run(string line)
+        {
+            try
+            {
+                return RunCommand(line);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine(e);
+                return true;
+            }
+        }
+
+        private bool RunCommand(string line)
         {
             string[] words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 0)
@@ -53,8 +73,18 @@ namespace Player
                 case "drag":
                     Drag(words);
                     break;
+                case "pinch":
+                    Pinch(words);
+                    break;
                 case "key":
-                    Host.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest));
+                    if (Enum.TryParse(rest, out KeyCode key))
+                    {
+                        Host.PressKey(key);
+                    }
+                    else
+                    {
+                        _out.WriteLine("error: unknown key " + rest);
+                    }
                     break;
                 case "type":
                     Type(words);
@@ -109,8 +139,8 @@ namespace Player
         }
 
         /// <summary>
-        /// Down, begin-drag, the move spread over a few frames (with the finger's touch), end-drag
-        /// and up. The finger starts on the object's centre, or X, Y pixels off it (a wheel's rim).
+        /// One finger's gesture (see Move). It starts on the object's centre, or X, Y pixels off it
+        /// (a wheel's rim).
         /// </summary>
         private void Drag(string[] words)
         {
@@ -119,27 +149,73 @@ namespace Player
             {
                 return;
             }
-            Vector2 step = new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)) / DragFrames;
             PointerEventData eventData = NewEventData(target);
             if (words.Length > 5)
             {
                 eventData.position += new Vector2(float.Parse(words[4], CultureInfo.InvariantCulture), float.Parse(words[5], CultureInfo.InvariantCulture));
             }
-            Host.SetTouches(new Touch { fingerId = 0, position = eventData.position, phase = TouchPhase.Began });
-            Execute(target, (IPointerDownHandler h) => h.OnPointerDown(eventData));
-            Execute(target, (IBeginDragHandler h) => h.OnBeginDrag(eventData));
+            Move(target, new[] { eventData }, new[] { new Vector2(float.Parse(words[2], CultureInfo.InvariantCulture), float.Parse(words[3], CultureInfo.InvariantCulture)) });
+        }
+
+        /// <summary>
+        /// Two fingers' gesture (see Move), side by side about the object's centre: they go apart
+        /// by D pixels, or together for a negative D.
+        /// </summary>
+        private void Pinch(string[] words)
+        {
+            GameObject target = Find(words[1]);
+            if (target == null || IsBlocked(target))
+            {
+                return;
+            }
+            float apart = float.Parse(words[2], CultureInfo.InvariantCulture);
+            Vector2 half = new Vector2((PinchGap + Math.Max(0, -apart)) / 2, 0);
+            PointerEventData left = NewEventData(target);
+            PointerEventData right = NewEventData(target);
+            left.position -= half;
+            right.position += half;
+            right.pointerId = 1;
+            Move(target, new[] { left, right }, new[] { new Vector2(-apart / 2, 0), new Vector2(apart / 2, 0) });
+        }
+
+        /// <summary>
+        /// Each finger's down and begin-drag, its move spread over a few frames (with the fingers'
+        /// touches, finger N for pointer N), end-drag and up.
+        /// </summary>
+        private static void Move(GameObject target, PointerEventData[] fingers, Vector2[] moves)
+        {
+            Host.SetTouches(Touches(fingers, TouchPhase.Began));
+            foreach (PointerEventData eventData in fingers)
+            {
+                Execute(target, (IPointerDownHandler h) => h.OnPointerDown(eventData));
+                Execute(target, (IBeginDragHandler h) => h.OnBeginDrag(eventData));
+            }
             for (int i = 0; i < DragFrames; i++)
             {
                 Host.RunFrame();
-                eventData.position += step;
-                eventData.delta = step;
-                Host.SetTouches(new Touch { fingerId = 0, position = eventData.position, deltaPosition = step, phase = TouchPhase.Moved });
-                Execute(target, (IDragHandler h) => h.OnDrag(eventData));
+                for (int f = 0; f < fingers.Length; f++)
+                {
+                    fingers[f].delta = moves[f] / DragFrames;
+                    fingers[f].position += fingers[f].delta;
+                }
+                Host.SetTouches(Touches(fingers, TouchPhase.Moved));
+                foreach (PointerEventData eventData in fingers)
+                {
+                    Execute(target, (IDragHandler h) => h.OnDrag(eventData));
+                }
             }
             Host.RunFrame();
-            Host.SetTouches(new Touch { fingerId = 0, position = eventData.position, phase = TouchPhase.Ended });
-            Execute(target, (IEndDragHandler h) => h.OnEndDrag(eventData));
-            Execute(target, (IPointerUpHandler h) => h.OnPointerUp(eventData));
+            Host.SetTouches(Touches(fingers, TouchPhase.Ended));
+            foreach (PointerEventData eventData in fingers)
+            {
+                Execute(target, (IEndDragHandler h) => h.OnEndDrag(eventData));
+                Execute(target, (IPointerUpHandler h) => h.OnPointerUp(eventData));
+            }
+        }
+
+        private static Touch[] Touches(PointerEventData[] fingers, TouchPhase phase)
+        {
+            return fingers.Select(f => new Touch { fingerId = f.pointerId, position = f.position, deltaPosition = phase == TouchPhase.Moved ? f.delta : Vector2.zero, phase = phase }).ToArray();
         }
 
         private static PointerEventData NewEventData(GameObject target)
@@ -294,23 +370,37 @@ namespace Player
         }
 
         /// <summary>
-        /// The first active object whose hierarchy path ends with PATH; an error line if none.
+        /// The first active object whose hierarchy path ends with PATH, or with PATH#N the N-th, in
+        /// the order Show prints them; an error line if none.
         /// </summary>
         private GameObject Find(string path)
         {
-            foreach (GameObject go in Host.LiveGameObjects())
+            string end = path;
+            int nth = 1;
+            int hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out int n))
             {
-                if (go.activeInHierarchy)
+                end = path.Substring(0, hash);
+                nth = n;
+            }
+            foreach (Transform t in Host.LiveGameObjects().Where(go => go.transform.parent == null).SelectMany(go => Active(go.transform)))
+            {
+                string full = FullPath(t);
+                if ((full == end || full.EndsWith("/" + end, StringComparison.Ordinal)) && --nth == 0)
                 {
-                    string full = FullPath(go.transform);
-                    if (full == path || full.EndsWith("/" + path, StringComparison.Ordinal))
-                    {
-                        return go;
-                    }
+                    return t.gameObject;
                 }
             }
             _out.WriteLine("error: no active object " + path);
             return null;
+        }
+
+        /// <summary>
+        /// The object and its children, depth first, as far as they are active.
+        /// </summary>
+        private static IEnumerable<Transform> Active(Transform t)
+        {
+            return t.gameObject.activeInHierarchy ? new[] { t }.Concat(t.Cast<Transform>().SelectMany(Active)) : Enumerable.Empty<Transform>();
         }
 
         private static string FullPath(Transform t)
