@@ -62,6 +62,22 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void PinchZoomsTheChaseCameraOutAndInWithinItsLimits()
+        {
+            using PlayerRun player = new PlayerRun();
+            Career.PrepareDriver(player, 10);
+            string output = Career.DriveLevelOne(player, "pos Car(Clone)",
+                "pinch GameDialog/TouchArea -600", "pos VehicleTPCamera(Clone)", "pinch GameDialog/TouchArea 600", "pos VehicleTPCamera(Clone)");
+            float[][] at = output.Split('\n').Where(line => line.Contains(": pos ")).Select(line => line.Split(' ').Skip(2).Take(3).Select(v => float.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+            float[] distance = at.Skip(1).Select(p => MathF.Sqrt(p.Zip(at[0], (a, b) => (a - b) * (a - b)).Sum())).ToArray();
+
+            // Fingers together back it off to its farthest, 10 m from the car; apart bring it to its
+            // nearest, 5 m (about: the last step is cut by a share of its length).
+            Assert.InRange(distance[0], 9.9f, 10.1f);
+            Assert.InRange(distance[1], 4.8f, 5.1f);
+        }
+
+        [Fact]
         public void LeavingTheBayUndoesReadyAndParkOutsideItCompletesNothing()
         {
             using PlayerRun player = new PlayerRun();

@@ -103,5 +103,23 @@ namespace Game.Tests
             Assert.DoesNotContain("\nScrollRect/InteriorList/InteriorItem/TxtName: \"Classic steering wheel\"", output);
             Assert.EndsWith("error: no active object InteriorWindowDialog", output.TrimEnd());
         }
+
+        [Fact]
+        public void SecondWheelShowsItsLockTipThenIsEquippedAndKept()
+        {
+            using PlayerRun player = new PlayerRun();
+            string[] tapSecondWheel = ToGarage.Then("click GarageDialog/MiddlePart/BtnInterior", "wait 1", "click InteriorList/InteriorItem#2", "wait 1");
+            string locked = player.Run(tapSecondWheel.Then("show TipsWindowDialog/UIWindow/Txt1"));
+            // Day 7 of the sign-in gives it, claimed through a video only (no ad is ready here).
+            SaveFile.Change(player.DataFolder, data => data.InteriorSaveDatas[2].IsUnlock = true);
+            player.Run(tapSecondWheel);
+            int equipped = SaveFile.Read(player.DataFolder).CurrentInteriors[InteriorContent.InteriorType.Steer];
+            // The next launch's window holds it as the choice, so a tap on the first wheel changes it back.
+            player.Run(ToGarage.Then("click GarageDialog/MiddlePart/BtnInterior", "wait 1", "click InteriorList/InteriorItem#1", "wait 1"));
+
+            Assert.Contains("Txt1: \"Change the interior in the garage's Interior panel\"", locked);
+            Assert.Equal(2, equipped);
+            Assert.Equal(1, SaveFile.Read(player.DataFolder).CurrentInteriors[InteriorContent.InteriorType.Steer]);
+        }
     }
 }
