@@ -1,7 +1,7 @@
-// Stand-in for Unity's Physics: plain shapes (oriented boxes and wheel spheres), no gravity or
-// forces. After each fixed step it finds the overlapping pairs and sends OnTriggerEnter/Stay/Exit
-// (a pair with a trigger) and OnCollisionEnter/Exit (a solid pair with a Rigidbody); Raycast and
-// RaycastAll test the same shapes.
+// Stand-in for Unity's Physics: plain shapes (oriented boxes and wheel spheres), no gravity; only
+// wheels' torques roll their bodies. After each fixed step it rolls them, finds the overlapping
+// pairs and sends OnTriggerEnter/Stay/Exit (a pair with a trigger) and OnCollisionEnter/Exit (a
+// solid pair with a Rigidbody); Raycast and RaycastAll test the same shapes.
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 
@@ -64,10 +64,22 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        /// <summary>Sends the trigger and collision messages of the shapes as they are after a fixed step.</summary>
+        /// <summary>Rolls the bodies on wheels, then sends the trigger and collision messages of the shapes as they are.</summary>
         internal static void Step()
         {
             List<Collider> colliders = LiveColliders();
+            HashSet<Rigidbody> rolling = new HashSet<Rigidbody>();
+            foreach (Collider collider in colliders)
+            {
+                if (collider is WheelCollider && collider.attachedRigidbody != null)
+                {
+                    rolling.Add(collider.attachedRigidbody);
+                }
+            }
+            foreach (Rigidbody body in rolling)
+            {
+                body.Roll(Time.fixedDeltaTime);
+            }
             List<Collider.Shape> shapes = colliders.ConvertAll(c => c.WorldShape());
             List<Rigidbody> bodies = colliders.ConvertAll(c => c.attachedRigidbody);
             HashSet<Pair> contacts = new HashSet<Pair>(new PairComparer());

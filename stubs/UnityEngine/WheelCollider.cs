@@ -1,5 +1,5 @@
-// Stand-in for Unity's WheelCollider: a sphere of its radius at its object. Torques are kept, but
-// nothing turns the wheel (no forces act here), so rpm stays 0.
+// Stand-in for Unity's WheelCollider: a sphere of its radius at its object. Its torques roll its
+// Rigidbody (see Rigidbody.Roll), and it turns with that body's speed.
 namespace UnityEngine
 {
     public class WheelCollider : Collider
@@ -31,10 +31,16 @@ namespace UnityEngine
             set { _brakeTorque = value; }
         }
 
-        /// <summary>Turns per minute: 0, since the wheel never spins here.</summary>
+        /// <summary>Turns per minute of a wheel rolling at its body's speed along the body's forward axis.</summary>
         public float rpm
         {
-            get { return 0f; }
+            get
+            {
+                Rigidbody body = attachedRigidbody;
+                float speed = body != null ? Vector3.Dot(body.velocity, body.transform.forward) : 0f;
+                // Radians a second, to degrees, to turns, to turns a minute.
+                return speed / _radius * Mathf.Rad2Deg / 360f * 60f;
+            }
         }
 
         internal override Shape WorldShape()
