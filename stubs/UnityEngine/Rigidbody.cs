@@ -14,7 +14,7 @@ namespace UnityEngine
             set { _mass = value; }
         }
 
-        /// <summary>Set by whatever moves the body (the vehicle stand-in, its wheels); read by collisions.</summary>
+        /// <summary>Set by whatever moves the body (the vehicle stand-in, its wheels); read by its wheels.</summary>
         public Vector3 velocity { get; set; }
 
         /// <summary>Puts the body to rest.</summary>
