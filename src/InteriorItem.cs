@@ -73,6 +73,9 @@ public class InteriorItem : UIComponet
 
     public void Show()
     {
+        // Read again on each showing, so an interior won since the window was made (sign-in) is open.
+        _isUnlock = SaveDataManager.Instance.Data.InteriorSaveDatas[InteriorContent.Id].IsUnlock;
+        _objLock.SetActive(!_isUnlock);
         ComGo.SetActive(true);
     }
 

@@ -170,6 +170,7 @@ public class InteriorWindowDialog : UIDialog<InteriorWindowDialog>
     public override void AfterShow()
     {
         base.AfterShow();
+        InteriorSelectShow(_currentInteriorType);
     }
 
     private MultiImageButton _btnSteer;
