@@ -96,8 +96,8 @@ public class FailureWindowDialog : UIDialog<FailureWindowDialog>
         //显示原生广告
         AlneNorAdManager.Instance.ShowCenterNative(Screen.width / 2, Screen.height / 2, AlneNorSdk.PAGE_PAUSE, "26pouo");
 
-        // Counted on every showing of this dialog, before the offer check, so the first failure
-        // never qualifies.
+        // Counted on every showing of this dialog, before the offer check. It starts at 2, so a run's
+        // first failure qualifies; the first failure after a reset to 0 never does.
         GameConfig.FailedTimes++;
         // The video restart is offered only when a video is ready, fewer than 5 free restarts have
         // been taken, and this is at least the second failure since the counter was last reset.
