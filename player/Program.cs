@@ -5,9 +5,10 @@ using UnityEngine;
 namespace Player
 {
     /// <summary>
-    /// The start: does the host's part of a phone's Unity player. It sets the data folder, registers
-    /// the game's two scenes, loads "Loading" and then runs one frame after each command read from
-    /// standard input (see Commands). At the end of input, or when the game quits, the run ends.
+    /// The start: does the host's part of a phone's Unity player. It sets the data folder (--data)
+    /// and, with --video, a rewarded video loaded on the device, registers the game's two scenes,
+    /// loads "Loading" and then runs one frame after each command read from standard input (see
+    /// Commands). At the end of input, or when the game quits, the run ends.
     /// </summary>
     public static class Program
     {
@@ -30,6 +31,7 @@ namespace Player
             Host.SetDataFolder(dataFolder);
             Host.SetVersion(Version);
             Host.SetResourcesRoot(Path.Combine(AppContext.BaseDirectory, "Resources"));
+            Host.SetVideoLoaded(Array.IndexOf(args, "--video") >= 0);
             Host.RegisterScene("Loading", Scenes.BuildLoading);
             Host.RegisterScene("Game", Scenes.BuildGame);
             Host.LoadFirstScene("Loading");

@@ -4,6 +4,7 @@
 //     Host.SetDataFolder(string folder)         Application.persistentDataPath (made if missing)
 //     Host.SetVersion(string version)           Application.version
 //     Host.SetResourcesRoot(string folder)      where Resources.Load looks (AppContext.BaseDirectory/Resources)
+//     Host.SetVideoLoaded(bool loaded)          whether the device has a rewarded video loaded (HasVideo)
 //     Host.RegisterScene(string name, Action build)
 //                                               the builder of a scene, run when it loads
 //     Host.LoadFirstScene(string name)          runs that scene's builder now
@@ -36,6 +37,11 @@ namespace UnityEngine
         internal static void SetResourcesRoot(string folder)
         {
             Resources._root = folder;
+        }
+
+        internal static void SetVideoLoaded(bool loaded)
+        {
+            AndroidJavaObject._videoLoaded = loaded;
         }
 
         internal static void RegisterScene(string name, Action build)

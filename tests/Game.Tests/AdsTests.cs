@@ -19,6 +19,30 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithAVideoLoadedTheFreeTicketsAndTheDaySevenWheelComeWhenWatched()
+        {
+            using PlayerRun player = new PlayerRun { Options = ["--video"] };
+            player.Run(PlayerRun.Boot);
+            SaveFile.Change(player.DataFolder, data =>
+            {
+                data.SignInData.TotalSignInDay = 6;
+                data.SignInData.CurSignInDay = DateTime.Today.AddDays(-1);
+            });
+            string output = player.Run(PlayerRun.Boot, "click StartDialog/UIWindow/BtnStart", "wait 2",
+                "click MainDialog/TopPart/InfoTicket/BtnGet", "wait 1", "click Free/BtnVideo", "wait 1", "show InfoTicket/TxtValue",
+                "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 1", "show InfoTicket/TxtValue",
+                "click RechargeWindowDialog/UIWindow/BtnClose", "key G", "wait 1", "click SignInWindowDialog/UIWindow/BtnVideo", "wait 1",
+                "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 1",
+                "click MainDialog/MiddlePart/ModeList/BtnGarage", "wait 2", "click GarageDialog/MiddlePart/BtnInterior", "wait 1",
+                "pos InteriorList/InteriorItem/Lock");
+
+            // Nothing is paid until the device reports the video watched; the ticket row pays 20. Then
+            // no steering wheel in the interior window is locked.
+            Assert.Equal(new[] { "TxtValue: \"0\"", "TxtValue: \"20\"", "error: no active object InteriorList/InteriorItem/Lock" },
+                output.TrimEnd().Split('\n').Select(line => line.TrimEnd()));
+        }
+
+        [Fact]
         public void ExitDialogAnsweredOneQuitsTheGame()
         {
             using PlayerRun player = new PlayerRun();

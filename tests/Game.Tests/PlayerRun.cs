@@ -15,6 +15,11 @@ namespace Game.Tests
 
         public string Errors { get; private set; } = "";
 
+        /// <summary>
+        /// More start options, e.g. --video.
+        /// </summary>
+        public string[] Options { get; init; } = [];
+
         public string Run(params string[] commands)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet")
@@ -26,6 +31,10 @@ namespace Game.Tests
             start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Player.dll"));
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(DataFolder);
+            foreach (string option in Options)
+            {
+                start.ArgumentList.Add(option);
+            }
             using Process process = Process.Start(start);
             Task<string> errors = process.StandardError.ReadToEndAsync();
             Task<string> output = process.StandardOutput.ReadToEndAsync();

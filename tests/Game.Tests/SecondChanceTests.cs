@@ -89,6 +89,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void WithAVideoLoadedReviveAndExtraTimeComeWhenWatched()
+        {
+            using PlayerRun player = new PlayerRun { Options = ["--video"] };
+            PrepareLevelNine(player, AdsOn);
+            string output = player.Run(FirstBayOfLevelNine.Concat(Career.Wreck).Concat(new[]
+            {
+                "click ResurrectionWindowDialog/UIWindow/BtnPart/BtnVideo", "wait 1", "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 3",
+                "show GameDialog/InteriorPart/LevelInfo/Durable/TxtValue", "key T", "wait 5",
+                "click OvertimeWindowDialog/UIWindow/BtnPart/BtnVideo", "wait 1", "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 3",
+                "show GameDialog/InteriorPart/LevelInfo/LimitTime/TxtValue",
+            }).ToArray());
+
+            // The car's three lives are back, then the time-out gives 30 s more.
+            Assert.StartsWith("TxtValue: \"3\"\nTxtValue: \"00:2", output.Replace("\r", ""));
+        }
+
+        [Fact]
         public void ExtraTimeWithoutTicketsOpensTheShopAndCloseFailsTheLevel()
         {
             using PlayerRun player = new PlayerRun();
