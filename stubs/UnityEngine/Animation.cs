@@ -1,6 +1,7 @@
 // Stand-in for Unity's legacy Animation: plays clips by name in game time and sends their events;
-// it moves nothing. A name no prefab gives is a placeholder clip of 1 s, made once and kept, so
-// events added to it stay.
+// it moves nothing, only turning on or off the objects a prefab file gives a clip as the clip
+// starts. A name no prefab gives is a placeholder clip of 1 s, made once and kept, so events added
+// to it stay.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -126,6 +127,10 @@ namespace UnityEngine
             {
                 started.enabled = true;
                 started.JumpTo(started.time);
+                foreach (KeyValuePair<string, bool> change in started.Clip._switches)
+                {
+                    transform.Find(change.Key).gameObject.SetActive(change.Value);
+                }
             }
             PlayCount++;
             if (!s_running.Contains(this))

@@ -1,5 +1,6 @@
 // Stand-in for Unity's AnimationClip: a length and a list of events; it moves nothing.
-// Placeholders (from Resources or from a name no prefab gives) are 1 s long.
+// Placeholders (from Resources or from a name no prefab gives) are 1 s long. A prefab file may
+// give a clip the objects it turns on or off.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -12,6 +13,9 @@ namespace UnityEngine
 
         [SerializeField]
         private List<AnimationEvent> _events = new List<AnimationEvent>();
+
+        /// <summary>Paths under the Animation's object, each turned on (true) or off as the clip starts.</summary>
+        internal readonly Dictionary<string, bool> _switches = new Dictionary<string, bool>();
 
         internal AnimationClip()
         {

@@ -1,13 +1,15 @@
 // Stand-in for Unity's prefab assets (rule 5 of the stand-in): builds a GameObject from a
 // prefab file. Plain UTF-8 text, one object per line, '#' starts a comment:
 //
-//     PATH [tag=T] [layer=N] [pos=x,y,z] [rot=x,y,z] [scale=x,y,z] [active=false] [Component ...]
+//     PATH [tag=T] [layer=N] [pos=x,y,z] [rot=x,y,z] [scale=x,y,z] [active=false] [Component ...] [clip=...]
 //
 // PATH is the object's path under the root ('.' is the root; missing parents are made).
 // A component is "TypeName" or "TypeName(field=value;field=value)", the type looked up by name
 // in the loaded assemblies (game types too), the public fields and properties of simple types
 // (numbers, bools, strings, enums, "x,y" / "x,y,z" vectors) set by reflection. Rotations are
-// local Euler degrees. The result is an asset: Instantiate puts copies of it in the scene.
+// local Euler degrees. "clip=NAME:+P,-Q", after the object's Animation, gives it the clip NAME,
+// which turns on P and off Q (paths under the object) as it starts playing. The result is an
+// asset: Instantiate puts copies of it in the scene.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -120,6 +122,14 @@ namespace UnityEngine
                         return;
                     case "active":
                         go.SetActive(bool.Parse(value));
+                        return;
+                    case "clip":
+                        string[] parts = value.Split(':', ',');
+                        AnimationClip clip = go.GetComponent<Animation>().GetClip(parts[0]);
+                        for (int i = 1; i < parts.Length; i++)
+                        {
+                            clip._switches[parts[i].Substring(1)] = parts[i][0] == '+';
+                        }
                         return;
                 }
                 throw new FormatException("Unknown prefab setting: " + token);
