@@ -138,6 +138,9 @@ namespace Player
             }
             Host.RunFrame();
             Host.SetTouches(new Touch { fingerId = 0, position = eventData.position, phase = TouchPhase.Ended });
+            // As on a phone, the lifting finger is still seen by its frame's fixed steps before the
+            // end-drag and up that the event system sends in that frame's Update.
+            Host.RunFrame();
             Execute(target, (IEndDragHandler h) => h.OnEndDrag(eventData));
             Execute(target, (IPointerUpHandler h) => h.OnPointerUp(eventData));
         }

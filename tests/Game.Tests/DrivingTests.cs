@@ -9,22 +9,24 @@ namespace Game.Tests
         {
             using PlayerRun player = new PlayerRun();
             Career.PrepareDriver(player, 10);
-            string output = Career.DriveLevelOne(player,
+            string output = Career.DriveLevelOne(player, "show GameDialog/TipsPart",
                 "click " + Career.GearR, "down " + Career.Gas, "wait 1", "pos Car(Clone)", "pos InteriorDashboard/MPHPointer",
                 "up " + Career.Gas, "down " + Career.Brake, "wait 1", "pos Car(Clone)", "pos InteriorDashboard/MPHPointer", "wait 1", "pos Car(Clone)", "up " + Career.Brake,
-                "click " + Career.GearP, "drag ControlGear/Gear 0 -100", "wait 2", "pos Car(Clone)");
+                "click " + Career.GearD, "wait 1", "pos Car(Clone)", "drag ControlGear/Gear 0 80", "wait 2", "pos Car(Clone)");
             float[] z = Career.Z(output, "Car(Clone)");
             string[] needle = output.Split('\n').Where(line => line.StartsWith("InteriorDashboard/MPHPointer")).Select(line => line.TrimEnd().Split(' ').Last()).ToArray();
 
+            // No tip shows while nothing has happened.
+            Assert.DoesNotContain("TipsPart", output);
             // R and the gas pedal back the car away from its spot; the speed needle turns clockwise.
             Assert.True(z[0] < -0.2f, output);
             Assert.True(float.Parse(needle[0], CultureInfo.InvariantCulture) > 300, output);
             // The brake holds it still and the needle drops back to 0.
             Assert.Equal(z[1], z[2]);
             Assert.Equal("0.0", needle[1]);
-            // A drag of the lever: on the blank panel every slot sits at one spot, so the lever reads D
-            // (the first slot it checks) and the car creeps forward at idle.
-            Assert.True(z[3] > z[2] + 0.2f, output);
+            // D creeps forward at idle; the lever dragged from D up past N to R backs it away.
+            Assert.True(z[3] > z[2], output);
+            Assert.True(z[4] < z[3] - 0.2f, output);
         }
 
         [Fact]
