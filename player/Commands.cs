@@ -206,6 +206,9 @@ namespace Player
             }
             Host.RunFrame();
             Host.SetTouches(Touches(fingers, TouchPhase.Ended));
+            // As on a phone, the lifting fingers are still seen by their frame's fixed steps before the
+            // end-drag and up that the event system sends in that frame's Update.
+            Host.RunFrame();
             foreach (PointerEventData eventData in fingers)
             {
                 Execute(target, (IEndDragHandler h) => h.OnEndDrag(eventData));
