@@ -5,18 +5,18 @@ namespace UnityEngine
     {
         /// <summary>Kept in a serialised field so that clones keep it.</summary>
         [SerializeField]
-        private bool m_Enabled = true;
+        private bool _enabled = true;
 
         public bool enabled
         {
-            get => m_Enabled;
+            get => _enabled;
             set
             {
-                if (m_Enabled == value)
+                if (_enabled == value)
                 {
                     return;
                 }
-                m_Enabled = value;
+                _enabled = value;
                 if (this is MonoBehaviour mb)
                 {
                     Engine.EnabledChanged(mb);
@@ -24,6 +24,6 @@ namespace UnityEngine
             }
         }
 
-        internal bool isActiveAndEnabled => m_Enabled && _gameObject.activeInHierarchy;
+        internal bool isActiveAndEnabled => _enabled && _gameObject.activeInHierarchy;
     }
 }

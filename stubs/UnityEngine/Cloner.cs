@@ -34,8 +34,8 @@ namespace UnityEngine
             Transform t = copy._transform;
             if (parent == null || worldPositionStays)
             {
-                t.m_LocalPosition = source._transform.position;
-                t.m_LocalRotation = source._transform.rotation;
+                t._localPosition = source._transform.position;
+                t._localRotation = source._transform.rotation;
             }
             if (parent != null)
             {

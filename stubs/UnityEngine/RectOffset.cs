@@ -7,20 +7,20 @@ namespace UnityEngine
     public class RectOffset
     {
         [SerializeField]
-        private int m_Left;
+        private int _left;
         [SerializeField]
-        private int m_Right;
+        private int _right;
 
         public int left
         {
-            get => m_Left;
-            set => m_Left = value;
+            get => _left;
+            set => _left = value;
         }
 
         public int right
         {
-            get => m_Right;
-            set => m_Right = value;
+            get => _right;
+            set => _right = value;
         }
     }
 }

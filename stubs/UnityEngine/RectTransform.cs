@@ -13,13 +13,13 @@ namespace UnityEngine
         }
 
         [SerializeField]
-        private Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
+        private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
         [SerializeField]
-        private Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
+        private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
         [SerializeField]
-        private Vector2 m_SizeDelta = new Vector2(100f, 100f);
+        private Vector2 _sizeDelta = new Vector2(100f, 100f);
         [SerializeField]
-        private Vector2 m_Pivot = new Vector2(0.5f, 0.5f);
+        private Vector2 _pivot = new Vector2(0.5f, 0.5f);
 
         internal RectTransform()
         {
@@ -27,17 +27,17 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition
         {
-            get => new Vector2(m_LocalPosition.x, m_LocalPosition.y);
-            set => m_LocalPosition = new Vector3(value.x, value.y, m_LocalPosition.z);
+            get => new Vector2(_localPosition.x, _localPosition.y);
+            set => _localPosition = new Vector3(value.x, value.y, _localPosition.z);
         }
 
         public Vector2 sizeDelta
         {
-            get => m_SizeDelta;
-            set => m_SizeDelta = value;
+            get => _sizeDelta;
+            set => _sizeDelta = value;
         }
 
-        public Rect rect => new Rect(-m_Pivot.x * m_SizeDelta.x, -m_Pivot.y * m_SizeDelta.y, m_SizeDelta.x, m_SizeDelta.y);
+        public Rect rect => new Rect(-_pivot.x * _sizeDelta.x, -_pivot.y * _sizeDelta.y, _sizeDelta.x, _sizeDelta.y);
 
         /// <summary>Anchors to one edge of the parent, inset from it, with the given size along that axis.</summary>
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
@@ -48,17 +48,17 @@ namespace UnityEngine
             Vector2 anchoredPos = anchoredPosition;
             if (axis == 0)
             {
-                m_AnchorMin.x = anchor;
-                m_AnchorMax.x = anchor;
-                m_SizeDelta.x = size;
-                anchoredPos.x = end ? -inset - size * (1f - m_Pivot.x) : inset + size * m_Pivot.x;
+                _anchorMin.x = anchor;
+                _anchorMax.x = anchor;
+                _sizeDelta.x = size;
+                anchoredPos.x = end ? -inset - size * (1f - _pivot.x) : inset + size * _pivot.x;
             }
             else
             {
-                m_AnchorMin.y = anchor;
-                m_AnchorMax.y = anchor;
-                m_SizeDelta.y = size;
-                anchoredPos.y = end ? -inset - size * (1f - m_Pivot.y) : inset + size * m_Pivot.y;
+                _anchorMin.y = anchor;
+                _anchorMax.y = anchor;
+                _sizeDelta.y = size;
+                anchoredPos.y = end ? -inset - size * (1f - _pivot.y) : inset + size * _pivot.y;
             }
             anchoredPosition = anchoredPos;
         }

@@ -11,11 +11,11 @@ namespace UnityEngine
     public class Transform : Component, IEnumerable
     {
         [SerializeField]
-        internal Vector3 m_LocalPosition;
+        internal Vector3 _localPosition;
         [SerializeField]
-        internal Quaternion m_LocalRotation = Quaternion.identity;
+        internal Quaternion _localRotation = Quaternion.identity;
         [SerializeField]
-        internal Vector3 m_LocalScale = Vector3.one;
+        internal Vector3 _localScale = Vector3.one;
 
         internal Transform _parent;
         internal readonly List<Transform> _children = new List<Transform>();
@@ -80,7 +80,7 @@ namespace UnityEngine
                 position = pos;
                 rotation = rot;
                 Vector3 ps = p == null ? Vector3.one : p.lossyScale;
-                m_LocalScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
+                _localScale = new Vector3(Div(scale.x, ps.x), Div(scale.y, ps.y), Div(scale.z, ps.z));
             }
             bool isActive = _gameObject.activeInHierarchy;
             if (_gameObject.IsLive && wasActive != isActive)
@@ -143,9 +143,9 @@ namespace UnityEngine
             Transform old = go._transform;
             RectTransform rt = new RectTransform();
             rt._gameObject = go;
-            rt.m_LocalPosition = old.m_LocalPosition;
-            rt.m_LocalRotation = old.m_LocalRotation;
-            rt.m_LocalScale = old.m_LocalScale;
+            rt._localPosition = old._localPosition;
+            rt._localRotation = old._localRotation;
+            rt._localScale = old._localScale;
             rt._parent = old._parent;
             if (old._parent != null)
             {
@@ -182,38 +182,38 @@ namespace UnityEngine
 
         public Vector3 localPosition
         {
-            get => m_LocalPosition;
-            set => m_LocalPosition = value;
+            get => _localPosition;
+            set => _localPosition = value;
         }
 
         public Quaternion localRotation
         {
-            get => m_LocalRotation;
-            set => m_LocalRotation = value;
+            get => _localRotation;
+            set => _localRotation = value;
         }
 
         public Vector3 localScale
         {
-            get => m_LocalScale;
-            set => m_LocalScale = value;
+            get => _localScale;
+            set => _localScale = value;
         }
 
         public Vector3 localEulerAngles
         {
-            get => m_LocalRotation.eulerAngles;
-            set => m_LocalRotation = Quaternion.Euler(value);
+            get => _localRotation.eulerAngles;
+            set => _localRotation = Quaternion.Euler(value);
         }
 
         public Vector3 position
         {
-            get => _parent == null ? m_LocalPosition : _parent.TransformPoint(m_LocalPosition);
-            set => m_LocalPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
+            get => _parent == null ? _localPosition : _parent.TransformPoint(_localPosition);
+            set => _localPosition = _parent == null ? value : _parent.InverseTransformPoint(value);
         }
 
         public Quaternion rotation
         {
-            get => _parent == null ? m_LocalRotation : _parent.rotation * m_LocalRotation;
-            set => m_LocalRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
+            get => _parent == null ? _localRotation : _parent.rotation * _localRotation;
+            set => _localRotation = _parent == null ? value : Quaternion.Inverse(_parent.rotation) * value;
         }
 
         public Vector3 eulerAngles
@@ -222,7 +222,7 @@ namespace UnityEngine
             set => rotation = Quaternion.Euler(value);
         }
 
-        internal Vector3 lossyScale => _parent == null ? m_LocalScale : Vector3.Scale(_parent.lossyScale, m_LocalScale);
+        internal Vector3 lossyScale => _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale);
 
         public Vector3 forward
         {
@@ -236,15 +236,15 @@ namespace UnityEngine
 
         public Vector3 TransformPoint(Vector3 p)
         {
-            Vector3 inParent = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
+            Vector3 inParent = _localPosition + _localRotation * Vector3.Scale(_localScale, p);
             return _parent == null ? inParent : _parent.TransformPoint(inParent);
         }
 
         public Vector3 InverseTransformPoint(Vector3 p)
         {
             Vector3 inParent = _parent == null ? p : _parent.InverseTransformPoint(p);
-            Vector3 v = Quaternion.Inverse(m_LocalRotation) * (inParent - m_LocalPosition);
-            return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
+            Vector3 v = Quaternion.Inverse(_localRotation) * (inParent - _localPosition);
+            return new Vector3(Div(v.x, _localScale.x), Div(v.y, _localScale.y), Div(v.z, _localScale.z));
         }
 
         private static float Div(float a, float b)
@@ -255,13 +255,13 @@ namespace UnityEngine
         /// <summary>Turns by Euler angles about its own axes.</summary>
         public void Rotate(Vector3 eulers)
         {
-            m_LocalRotation = m_LocalRotation * Quaternion.Euler(eulers);
+            _localRotation = _localRotation * Quaternion.Euler(eulers);
         }
 
         /// <summary>Turns by angle degrees about an axis of its own.</summary>
         public void Rotate(Vector3 axis, float angle)
         {
-            m_LocalRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
+            _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         /// <summary>Turns by angle degrees about a world axis through a world point, moving and turning.</summary>

@@ -15,7 +15,8 @@ namespace Game.Tests
                 "click " + Career.GearD, "down " + Career.Gas, "wait 3", "up " + Career.Gas, "down " + Career.Brake, "up " + Career.Brake,
                 "click " + Career.GearP, "wait 4", "show SuccessWindowDialog/MiddlePart" }).ToArray());
             string saved = player.Run(PlayerRun.Boot, "click StartDialog/UIWindow/BtnStart", "wait 2",
-                "click MainDialog/MiddlePart/ModeList/BtnMainLevel", "wait 5", "show LevelDialog");
+                "click MainDialog/MiddlePart/ModeList/BtnMainLevel", "wait 5", "show LevelDialog",
+                "click LevelItem/UIWindow/Unlock/BtnSelect#1", "wait 1", "click LevelItem/UIWindow/Unlock/BtnSelect#2", "wait 1", "show BottomPart/UITitle");
 
             Assert.Contains("MiddlePart/TxtBonus: \"First clear reward\"", played);
             Assert.Contains("MiddlePart/TxtBonusValue: \"200\"", played);
@@ -25,6 +26,7 @@ namespace Game.Tests
             Assert.Contains("LevelDialog/BottomPart/UITitle/TxtName: \"Level 2\"", saved);
             // Level 2's tile has turned to its unlocked face, which a tap selects; chapter 1 shows no lock panel.
             Assert.Contains("LevelItem/UIWindow/Unlock/TxtLevel: \"2\"", saved);
+            Assert.EndsWith("UITitle/TxtName: \"Level 2\"", saved.TrimEnd());
             Assert.Equal(8, saved.Split("LevelItem/UIWindow/Lock/BtnLock: button").Length - 1);
             Assert.DoesNotContain("ChapterLock", saved);
         }
