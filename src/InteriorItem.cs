@@ -47,8 +47,6 @@ public class InteriorItem : UIComponet
 
         _txtName.text = LanguageManager.Instance.GetValue(InteriorContent.Name);
         _imgItem.sprite = UtilsTools.LoadSprite(InteriorContent.PrefabPaths[0]);
-        _isUnlock = SaveDataManager.Instance.Data.InteriorSaveDatas[id].IsUnlock;
-        _objLock.SetActive(!_isUnlock);
 
         UnSelect();
         if (SaveDataManager.Instance.Data.CurrentInteriors[InteriorContent.Type] == InteriorContent.SeriesNumber)
@@ -73,7 +71,7 @@ public class InteriorItem : UIComponet
 
     public void Show()
     {
-        // Read again on each showing, so an interior won since the window was made (sign-in) is open.
+        // Read on each showing, so an interior won since the window was made (sign-in) is open.
         _isUnlock = SaveDataManager.Instance.Data.InteriorSaveDatas[InteriorContent.Id].IsUnlock;
         _objLock.SetActive(!_isUnlock);
         ComGo.SetActive(true);
