@@ -557,6 +557,7 @@ public class GameManager : BaseSinglton<GameManager>
         if (_goLevel != null)
         {
             Destroy(_goLevel);
+            DicAICars.Clear();
         }
         BaseSinglton<BgmSounds>.Instance.PlaySound(BgmSounds.BgmSoundType.Garage);
     }

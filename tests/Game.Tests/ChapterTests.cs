@@ -46,7 +46,6 @@ namespace Game.Tests
             // Back shows the chapter's gift, now won, and the garage gives the Katz that level 11 wins.
             Assert.Contains("TxtTips: \"Katz unlocked!\"", output);
             Assert.Contains("TxtName: \"Katz\"", output);
-            Assert.DoesNotContain("Exception", player.Errors);
         }
     }
 }

@@ -45,6 +45,8 @@ namespace Game.Tests
             process.StandardInput.Close();
             process.WaitForExit();
             Errors = errors.Result;
+            // An exception on the game's standard error is a fault even when the run goes on.
+            Assert.DoesNotContain("Exception", Errors);
             return output.Result;
         }
 

@@ -17,7 +17,6 @@ namespace Game.Tests
                 "AICar/Car_1(Clone): pos -6.00 0.00 14.00 rot 0.0 90.0 0.0", "AICar/Car_1(Clone): pos 2.37 0.00 14.00 rot 0.0 90.0 0.0",
                 "AICar/Car_1(Clone): pos 2.37 0.00 14.00 rot 0.0 90.0 0.0", "Durable/TxtValue: \"2\"" },
                 output.TrimEnd().Split('\n').Select(line => line.TrimEnd()));
-            Assert.DoesNotContain("Exception", player.Errors);
         }
     }
 }
