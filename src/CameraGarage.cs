@@ -70,8 +70,8 @@ public class CameraGarage : MonoBehaviour
         _isZooming = false;
         _targetRotation = Quaternion.Euler(Vector3.zero);
 
-        // _anim is only set by LoadAnimation, so if no Play method has run before Start, _anim is
-        // still null here.
+        // A rig that had the component before any Play method loads its animation here.
+        LoadAnimation();
         AnimationEventLoader loader = AnimationEventLoader.BuildBind(_anim);
         loader.AddEvent(_anim.GetClip(ANIM_GARAGE_IN), 1, AnimInEnd);
     }
@@ -187,12 +187,11 @@ public class CameraGarage : MonoBehaviour
                         GarageCameraTrans.RotateAround(_targetVector, Vector3.up, touchDeltaVec.x * Time.fixedDeltaTime * 8f);
                         //检测上下是否旋转到了最远端
                         Vector3 RotateAroundVec = Vector3.ProjectOnPlane(_zoomTrans.right, Vector3.up);
-                        // The angle is measured against the pivot's position vector, not against
-                        // the direction to the pivot, so the 90 to 135 degree band depends on
-                        // where the pivot sits in the world.
-                        float forwardAngleRecord = Mathf.Acos(Vector3.Dot(_zoomTrans.forward.normalized, _targetVector.normalized)) * Mathf.Rad2Deg;
+                        // The angle is measured against the world's up axis, so 90 to 135 degrees
+                        // keeps the view between level and 45 degrees down.
+                        float forwardAngleRecord = Mathf.Acos(Vector3.Dot(_zoomTrans.forward.normalized, Vector3.up)) * Mathf.Rad2Deg;
                         _zoomTrans.RotateAround(_targetVector, RotateAroundVec, touchDeltaVec.y * Time.fixedDeltaTime * 8f);
-                        float forwardAngle = Mathf.Acos(Vector3.Dot(_zoomTrans.forward.normalized, _targetVector.normalized)) * Mathf.Rad2Deg;
+                        float forwardAngle = Mathf.Acos(Vector3.Dot(_zoomTrans.forward.normalized, Vector3.up)) * Mathf.Rad2Deg;
                         Debug.Log(forwardAngle);
                         // When a step leaves the band, it is undone, and only the fraction t that
                         // reaches the limit is reapplied. For example, going from 100 to 80 gives

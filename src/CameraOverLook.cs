@@ -31,7 +31,7 @@ public class CameraOverLook : MonoBehaviour
     }
 
     /// <summary>
-    /// Start sets this to true, so a StopRotate called before Start is overridden.
+    /// Awake sets this to true when the component is added, so a StopRotate right after stays.
     /// </summary>
     bool IsRotate;
 
@@ -53,7 +53,7 @@ public class CameraOverLook : MonoBehaviour
         IsRotate = true;
     }
 
-    void Start()
+    void Awake()
     {
         IsRotate = true;
     }

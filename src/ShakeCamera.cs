@@ -22,9 +22,12 @@ public class ShakeCamera : MonoBehaviour {
     public static ShakeCamera BuildBind(GameObject obj) {
         ShakeCamera shakeCamera = obj.GetComponent<ShakeCamera>();
         if (shakeCamera != null) {
+            // One placed in the editor is initialised on its first bind.
+            if (shakeCamera._selfCamera == null) {
+                shakeCamera.Init();
+            }
             return shakeCamera;
         }
-        // Init runs only for a component added here; an existing one is returned as is.
         shakeCamera = obj.AddComponent<ShakeCamera>();
         shakeCamera.Init();
         return shakeCamera;

@@ -283,15 +283,15 @@ public class VehicleTPCamera : MonoBehaviour, ICamera
 
             #region  这个角度只是给镜头提供我拖动的角度使用，自动旋转角度在下方vehicle控制处。
             float rotation, camRotation;
-            // Both yaw values are read before any drag or zoom this frame, so the catch-up
-            // rotation below works from this frame's starting angle.
+            // Both yaw values are read before any drag or zoom this frame; a drag reads the
+            // camera's again, so the catch-up rotation below works from the dragged angle.
             rotation = _followVehicle.transform.eulerAngles.y;
             camRotation = transform.eulerAngles.y;
 
             if (!GameConfig.IsFirstPersonPerspective)
             {
-                // One listed touch means orbit and two means zoom. Any other count ends a zoom, so
-                // the next pinch takes a fresh baseline distance.
+                // One listed touch means orbit and two means zoom. Any count but two ends a zoom,
+                // so the next pinch takes a fresh baseline distance.
                 if (BaseSinglton<GameManager>.Instance.ListGameTouchArea.Count == 1)
                 {
                     //获取下标对应某个touch,不管是最初的点为(123),还是(231),返回的都是备份中的触点，index = 0; 如果按右屏区域，index为1;
@@ -312,6 +312,7 @@ public class VehicleTPCamera : MonoBehaviour, ICamera
 
                             //记录拖动后相机与车的角度差
                             IntervalAngel = transform.eulerAngles.y - _followVehicle.transform.eulerAngles.y;
+                            camRotation = transform.eulerAngles.y;
 
                             // 控制摄像机绕垂直轴旋转 并限制摄像机的偏转角度
                             Vector3 perpendicular = Vector3.ProjectOnPlane(transform.right, Vector3.up);
@@ -320,7 +321,7 @@ public class VehicleTPCamera : MonoBehaviour, ICamera
                             bool watcherPos = Vector3.Cross(transform.forward, _TargetPosition).y >= 0 ? true : false;
 
                             // 1先限制一个方向的转动，用来获得watcherPos值
-                            transform.RotateAround(_TargetPosition, perpendicular, -TouchDeltaPosition.y * Time.fixedDeltaTime * 8);
+                            transform.RotateAround(_TargetPosition, perpendicular, -TouchDeltaPosition.y * Time.deltaTime * 8);
                             // If the side flag flips after the pitch step, the camera has gone
                             // over the top, so that pitch is undone.
                             bool watcherPos2 = Vector3.Cross(transform.forward, _TargetPosition).y >= 0 ? true : false;//真正旋转后watcherPos2值
@@ -332,7 +333,7 @@ public class VehicleTPCamera : MonoBehaviour, ICamera
                             if (watcherPos != watcherPos2)
                             {
                                 //如果旋转到了车的后侧方向，将镜头拉到前方
-                                transform.RotateAround(_TargetPosition, perpendicular, TouchDeltaPosition.y * Time.fixedDeltaTime * 8);
+                                transform.RotateAround(_TargetPosition, perpendicular, TouchDeltaPosition.y * Time.deltaTime * 8);
 
                                 // The rotation computed here is never applied to the transform;
                                 // only the undone pitch takes effect.
@@ -344,7 +345,7 @@ public class VehicleTPCamera : MonoBehaviour, ICamera
                             else if (cameraRotaionX < 45)
                             {
                                 //如果倾角小于45度会显示车底，则撤销这次旋转
-                                transform.RotateAround(_TargetPosition, perpendicular, TouchDeltaPosition.y * Time.fixedDeltaTime * 8);
+                                transform.RotateAround(_TargetPosition, perpendicular, TouchDeltaPosition.y * Time.deltaTime * 8);
 
                                 Quaternion defaultRotaion = Quaternion.Euler(45, transform.rotation.eulerAngles.y, transform.rotation.eulerAngles.z);
 
@@ -361,6 +362,7 @@ public class VehicleTPCamera : MonoBehaviour, ICamera
                     {
                         Debug.Log(e);
                     }
+                    _isZooming = false;
 
                 }
 
