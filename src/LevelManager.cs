@@ -554,6 +554,7 @@ public class LevelManager : BaseSinglton<LevelManager>
                         val.Recyle();
                     }
                 }
+                currentRoadItemIndex = mountCamerarActTimeIndex;
                 CreateRoadItem();
             }
             currentRoadItemIndex = mountCamerarActTimeIndex;

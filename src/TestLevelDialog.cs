@@ -21,8 +21,10 @@ public class testLevelDialog : MonoBehaviour
 
     void Drag(PointerEventData eventData)
     {
-        // Drag moves the camera at 0.3 world units per pixel, clamped to x between 17 and 373.
-        float distance = cameraTransform.position.x + eventData.delta.x * 0.3f;
+        // Drag moves the camera's target at 0.3 world units per pixel, clamped to x between 17
+        // and 373; each drag starts the easing slow again.
+        float distance = moveDistance.x + eventData.delta.x * 0.3f;
+        IntervalTimeRatio = 0;
         if (distance < 17 )
         {
             distance = 17;
@@ -42,8 +44,8 @@ public class testLevelDialog : MonoBehaviour
 
     void Update()
     {
-        // The lerp factor grows by 0.005 per second from 0.1, so easing toward the drag target
-        // speeds up over the object's lifetime. The factor is never reset.
+        // The lerp factor grows by 0.005 per second from 0.1 since the last drag, so easing
+        // toward the drag target speeds up as the camera settles.
         IntervalTimeRatio += Time.deltaTime * RatioAcceleration;
         cameraTransform.position = Vector3.Lerp(cameraTransform.position, moveDistance, initSpeed + IntervalTimeRatio);
     }

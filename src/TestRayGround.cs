@@ -133,10 +133,9 @@ public class TestRayGround : MonoBehaviour
             }
             else
             {
-                // A jump of more than one segment rebuilds all three. CreateRoadItem reads
-                // roadItemIndex, which still holds the old value here, so the new segments centre
-                // on the previous index.
+                // A jump of more than one segment rebuilds all three around the new index.
                 for (int i = 0; i < pool_RoadItem.Length; i++) pool_RoadItem[i].Recyle();
+                roadItemIndex = replaceIndex;
                 CreateRoadItem();
             }
             roadItemIndex = replaceIndex;
