@@ -44,6 +44,7 @@ public class FxObject : MonoBehaviour
         if (_particleSystem.isStopped)
         {
             RecycleFxObject();
+            return;
         }
         _playTime += Time.deltaTime;
     }
@@ -66,6 +67,7 @@ public class FxObject : MonoBehaviour
     /// <param name="localPos"></param>
     public void PlayInLoaclPos(Transform father, Vector3 localPos)
     {
+        _father = father;
         transform.SetParent(father);
         transform.localPosition = localPos;
         transform.localScale = _originalLocalScale;

@@ -13,9 +13,8 @@ public class TestCameraRay : MonoBehaviour
     {
         // Casts from the centre of the screen each frame and logs the first collider hit.
         ray = camera.ScreenPointToRay(new Vector2(Screen.width / 2, Screen.height / 2));
-        // DrawLine takes an end point, not a direction, so this line is drawn toward direction
-        // times 100 measured from the world origin.
-        Debug.DrawLine(ray.origin, ray.direction * 100, Color.red);
+        // DrawLine takes an end point, so the line ends 100 units along the ray.
+        Debug.DrawLine(ray.origin, ray.origin + ray.direction * 100, Color.red);
         RaycastHit hit;
         if (Physics.Raycast(ray, out hit))
         {

@@ -70,6 +70,8 @@ public class TestDir : MonoBehaviour {
         }
         else
         {
+            image.gameObject.SetActive(true);
+
             // Behind the camera the projected point is mirrored, so flip it around the screen.
             dis = new Vector2(Screen.width - target_screen_pos.x, Screen.height - target_screen_pos.y) - screenCenter;
         }

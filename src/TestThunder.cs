@@ -20,8 +20,7 @@ public class TestThunder : MonoBehaviour
     float nextThunderIntervalTime;
 
     /// <summary>
-    /// maxThunderTime is never assigned, so it stays 0. Random.Range(1, 1) then returns 1, and
-    /// every burst is one flash.
+    /// The inspector's thunderTime, taken in Start as the most flashes a burst rolls.
     /// </summary>
     int maxThunderTime;
 
@@ -38,6 +37,7 @@ public class TestThunder : MonoBehaviour
     }
     void Start()
     {
+        maxThunderTime = thunderTime;
         thunderTime = Random.Range(1, maxThunderTime + 1);
         StartCoroutine(Thunder());
     }
