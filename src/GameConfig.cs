@@ -323,5 +323,5 @@ public class GameConfig {
     /// <summary>
     /// Read once when the class initializes, like the other PlayerPrefsTools values.
     /// </summary>
-    public static bool IsRightView = PlayerPrefsTools.CabLeftOrRight(false, true);
+    public static bool IsRightView = !PlayerPrefsTools.CabLeftOrRight(false, true);
 }

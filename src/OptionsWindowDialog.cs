@@ -362,7 +362,7 @@ public class OptionsWindowDialog : UIDialog<OptionsWindowDialog>
                 changeView = true;
                 isViewLeft = _toggleView.isOn;
                 PlayerPrefsTools.CabLeftOrRight(true, isViewLeft);
-                GameConfig.IsRightView = _toggleView.isOn;
+                GameConfig.IsRightView = !_toggleView.isOn;
                 if (_showFromType == ShowFromType.Game)
                 {
                     BaseSinglton<GameManager>.Instance.SetPersonView();

@@ -48,15 +48,15 @@ namespace Game.Tests
             using PlayerRun player = new PlayerRun();
             Career.PrepareDriver(player, 10);
             string output = Career.DriveLevelOne(player, new[] {
-                "pos Car(Clone)/BackMirrorCam", "click ButtonPart/BtnCamera", "pos Car(Clone)/BackMirrorCam", "pos InteriorBottom/A-pillarR" }.Then(Career.Quit).Then(
+                "pos Car(Clone)/BackMirrorCam", "click ButtonPart/BtnCamera", "pos Car(Clone)/BackMirrorCam", "pos InteriorBottom/A-pillarL" }.Then(Career.Quit).Then(
                 "click ObtainCarPart/BtnPlay", "wait 5", "pos Car(Clone)/BackMirrorCam", "click ButtonPart/BtnCamera", "pos Car(Clone)/BackMirrorCam"));
             string second = Career.DriveLevelOne(player, "pos Car(Clone)/BackMirrorCam");
 
-            // Third person first; the cockpit turns the rear-view mirrors on and shows the left
-            // A-pillar only (the cab is on the left by default).
+            // Third person first; the cockpit turns the rear-view mirrors on and shows the right
+            // A-pillar only (the cab is on the right by default, as the options show it).
             Assert.Equal(new[] {
                 "error: no active object Car(Clone)/BackMirrorCam",
-                "Car(Clone)/BackMirrorCam:", "error: no active object InteriorBottom/A-pillarR",
+                "Car(Clone)/BackMirrorCam:", "error: no active object InteriorBottom/A-pillarL",
                 "Car(Clone)/BackMirrorCam:", "error: no active object Car(Clone)/BackMirrorCam" },
                 output.TrimEnd().Split('\n').Select(line => line.Split(" pos ")[0].TrimEnd()));
             // The view is kept for the next level but not saved: a new run starts in third person.

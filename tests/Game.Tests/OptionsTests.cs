@@ -34,13 +34,16 @@ namespace Game.Tests
             using PlayerRun player = new PlayerRun();
             string output = player.Run(Tutorial.Finished.Then("click LevelDialog/BottomPart/BtnNext", "wait 2",
                 "click ObtainCarPart/BtnPlay", "wait 1.2", "pos ControlPart/ControlSteeringWheel",
+                "click ButtonPart/BtnCamera", "pos InteriorBottom/A-pillarR",
                 "click ButtonPart/BtnPause", "wait 0.5", "click PauseWindowDialog/BottomPart/BtnOptions", "wait 1",
-                "click OptinsList/ControlPart/Switch", "click OptionsWindowDialog/UIWindow/BtnSave", "wait 1",
-                "pos ControlPart/ControlSteeringWheel"));
+                "click OptinsList/ControlPart/Switch", "click OptinsList/RudderPart/Switch", "click OptionsWindowDialog/UIWindow/BtnSave", "wait 1",
+                "pos ControlPart/ControlSteeringWheel", "pos InteriorBottom/A-pillarL"));
 
-            // The wheel moves from the right side to the left one.
+            // The wheel moves from the right side to the left one, and the cab likewise.
             Assert.Contains("ControlSteeringWheel: pos -400.00", output);
             Assert.Contains("ControlSteeringWheel: pos 400.00", output);
+            Assert.Contains("InteriorBottom/A-pillarR: pos", output);
+            Assert.Contains("InteriorBottom/A-pillarL: pos", output);
         }
 
         [Fact]
