@@ -239,6 +239,7 @@ public class GameDialog : UIDialog<GameDialog>
         };
         _btnChangeView.onClick.AddListener(() => OnBtnClick(_btnChangeView));
         _btnPause.onClick.AddListener(() => OnBtnClick(_btnPause));
+        _btnNextLevel.onClick.AddListener(() => OnBtnClick(_btnNextLevel));
         // The next-level button starts hidden. Its handler switches to the Parking state and shows
         // victory once the prompt ends.
         _btnNextLevel.gameObject.SetActive(false);
@@ -305,8 +306,8 @@ public class GameDialog : UIDialog<GameDialog>
             _objLevelRadar.alpha = 1;
         }
         LoadSteerAndGasPos();
-        // The input object is fetched here, after ShowByAnim has already passed the previous field
-        // value to EnableMode, and is passed again on the next line.
+        // The input object is fetched here. Show runs this before ShowByAnim goes on, so
+        // ShowByAnim passes this same input to EnableMode and the gear.
         _carPhoneInput = VehicleManager.Instance.CarPhoneInput;
         _controlModeEmulation.EnableMode(_carPhoneInput);
         // Each mirror camera renders into a texture that the matching RawImage then displays.
@@ -787,9 +788,9 @@ public class GameDialog : UIDialog<GameDialog>
         }
         else
         {
-            // An exact diagonal match clamps both axes independently against a quarter-screen box.
-            x = Mathf.Clamp(temp.x, -1 * OriginalX / 2f + imageWidth / 2f, OriginalX / 2f - imageWidth / 2f);
-            y = Mathf.Clamp(temp.y, -1 * OriginalY / 2f + imageHeight / 2f, OriginalY / 2f - imageHeight / 2f);
+            // An exact diagonal match meets a corner, so both axes are clamped to the screen edge.
+            x = Mathf.Clamp(temp.x, -1 * OriginalX + imageWidth / 2f, OriginalX - imageWidth / 2f);
+            y = Mathf.Clamp(temp.y, -1 * OriginalY + imageHeight / 2f, OriginalY - imageHeight / 2f);
         }
         _transTaskTips.localPosition = new Vector2(x, y);
         //当前向量与设定方向的角度

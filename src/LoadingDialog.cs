@@ -101,6 +101,8 @@ public class LoadingDialog : UIDialog<LoadingDialog>
         _isNormal = true;
         _smoothTime = 1f;
         _curProcess = 0.0f;
+        _targetProcess = 0.0f;
+        _proVelocity = 0.0f;
         LoadGameData.AsyncLoadNomalScene((index) =>
         {
             // Normal loads report a step index; each step adds a third, so index 3 gives 1.1, past
@@ -116,6 +118,8 @@ public class LoadingDialog : UIDialog<LoadingDialog>
         _isNormal = false;
         _smoothTime = 0.3f;
         _curProcess = 0.0f;
+        _targetProcess = 0.0f;
+        _proVelocity = 0.0f;
         LoadGameData.AsyncLoadOffRoadScene((index) =>
         {
             // Off-road loads report an index where 1 gives 1.1, reaching the end in one step with

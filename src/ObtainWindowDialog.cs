@@ -36,8 +36,8 @@ public class ObtainWindowDialog : UIDialog<ObtainWindowDialog>
     private ObtainType _obtainType;
     /// <summary>
     /// Meaning depends on the type. For money, energy and ticket it is the amount; for
-    /// normalVehicle it is the vehicle id passed to FindVehicleContent; for interior it selects the
-    /// item: 2, 4 or 6.
+    /// normalVehicle and luxuriousVehicle it is the vehicle id passed to FindVehicleContent; for
+    /// interior it selects the item: 2, 4 or 6.
     /// </summary>
     private int _count;
     private GameObject _objInteriorClone;
@@ -165,6 +165,8 @@ public class ObtainWindowDialog : UIDialog<ObtainWindowDialog>
                 _txtContent.text = LanguageManager.Instance.GetValueToFormat(1016002, new string[] { UtilsTools.FindVehicleContent(this._count).Name });
                 break;
             case ObtainType.luxuriousVehicle:
+                _imgItem.sprite = UtilsTools.LoadSprite("UISprites/Image_Sign-In_Gift_1");
+                _txtContent.text = LanguageManager.Instance.GetValueToFormat(1016002, new string[] { UtilsTools.FindVehicleContent(this._count).Name });
                 _imgLuxuriousVehicle.gameObject.SetActive(isShow);
                 break;
             case ObtainType.interior:

@@ -165,7 +165,10 @@ public class StartDialog : UIDialog<StartDialog>
         Hide();
         // ExhibitionVehicle was chosen in AfterShow. It is hidden here so the next show can pick a
         // different vehicle without two showing at once.
-        ExhibitionVehicle.SetActive(false);
+        if (ExhibitionVehicle != null)
+        {
+            ExhibitionVehicle.SetActive(false);
+        }
         switch (_selectButton)
         {
             case SelectButton.Career:
