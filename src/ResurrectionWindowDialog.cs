@@ -144,6 +144,8 @@ public class ResurrectionWindowDialog : UIDialog<ResurrectionWindowDialog>
         {
             AlneNorAdManager.Instance.ShowVideo(AlneNorSdk.PAGE_RESURRECTION, (value) =>
             {
+                // No tap reaches the dialog during its out animation; Show lets taps in again.
+                _canvasGroup.blocksRaycasts = false;
                 UtilsTools.SetBgmVolumeWhenCloseSecondaryWin();
                 TimerManager.Instance.StartCoroutine(UtilsTools.AnimPlayWhenGamePause(_anim, ANIM_UI_OUT, 1f, () =>
                 {
@@ -154,6 +156,7 @@ public class ResurrectionWindowDialog : UIDialog<ResurrectionWindowDialog>
         }
         else if (btn == _btnClose)
         {
+            _canvasGroup.blocksRaycasts = false;
             UtilsTools.SetBgmVolumeWhenCloseSecondaryWin();
             TimerManager.Instance.StartCoroutine(UtilsTools.AnimPlayWhenGamePause(_anim, ANIM_UI_OUT, 1f, () =>
             {
@@ -166,6 +169,7 @@ public class ResurrectionWindowDialog : UIDialog<ResurrectionWindowDialog>
             // the recharge shop opens on its ticket tab.
             if (PlayerPrefsTools.TicketPlusOrMinus(-50))
             {
+                _canvasGroup.blocksRaycasts = false;
                 UtilsTools.SetBgmVolumeWhenCloseSecondaryWin();
                 TimerManager.Instance.StartCoroutine(UtilsTools.AnimPlayWhenGamePause(_anim, ANIM_UI_OUT, 1f, () =>
                 {

@@ -22,10 +22,12 @@ namespace Game.Tests
         public void WreckedAfterTheFirstBayIsRevivedForFiftyTickets()
         {
             using PlayerRun player = new PlayerRun();
-            PrepareLevelNine(player, AdsOn + "Ticket\t60\n");
+            PrepareLevelNine(player, AdsOn + "Ticket\t110\n");
+            // Taps during the out animation do nothing: one payment, no failure.
             string output = player.Run(FirstBayOfLevelNine.Concat(Career.Wreck).Concat(new[]
             {
-                "show ResurrectionWindowDialog", "click ResurrectionWindowDialog/UIWindow/BtnPart/BtnPay", "wait 3",
+                "show ResurrectionWindowDialog", "click ResurrectionWindowDialog/UIWindow/BtnPart/BtnPay",
+                "click ResurrectionWindowDialog/UIWindow/BtnPart/BtnPay", "click ResurrectionWindowDialog/UIWindow/BtnClose", "wait 3",
                 "show GameDialog/InteriorPart/LevelInfo/Durable", "show FailureWindowDialog",
             }).ToArray());
 
@@ -33,7 +35,7 @@ namespace Game.Tests
             // The level goes on with the car's three lives back.
             Assert.Contains("Durable/TxtValue: \"3\"", output);
             Assert.Contains("error: no active object FailureWindowDialog", output);
-            Assert.Contains("Ticket\t10", Career.Prefs(player));
+            Assert.Contains("Ticket\t60", Career.Prefs(player));
         }
 
         [Fact]
