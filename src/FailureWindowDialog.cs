@@ -65,7 +65,7 @@ public class FailureWindowDialog : UIDialog<FailureWindowDialog>
         AnimationEventLoader animEvent = AnimationEventLoader.BuildBind(_anim);
         // The leave animation drives all navigation: AnimOutEnd runs from this clip event, so each
         // button sets _animEndType before playing it.
-        animEvent.AddEvent(_anim.GetClip(ANIM_UI_OUT), 0, AnimOutEnd);
+        animEvent.AddEvent(_anim.GetClip(ANIM_UI_OUT), 1, AnimOutEnd);
 
         _itemTopPart = new TopPartItem();
         _itemTopPart.BuildBind(PanelTran, true);

@@ -10,7 +10,7 @@ namespace Game.Tests
             // T cuts the level's countdown to 3 s.
             string output = player.Run(Career.ToLevel.Then(
                 "key T", "wait 5", "show FailureWindowDialog",
-                "click FailureWindowDialog/BottomPart/BtnRestart", "wait 1.5", "show TipsLevel", "wait 2",
+                "click FailureWindowDialog/BottomPart/BtnRestart", "wait 2.5", "show TipsLevel", "wait 1",
                 "key T", "wait 5", "click FailureWindowDialog/BottomPart/BtnRestart", "wait 1", "show RechargeWindowDialog/UIWindow/Txt1",
                 "click RechargeWindowDialog/UIWindow/BtnClose", "wait 1",
                 "click FailureWindowDialog/TopPart/BtnBack", "wait 3", "show LevelDialog/BottomPart/UITitle", "show LevelDialog/TopPart/InfoEnergy"));
