@@ -95,9 +95,9 @@ public class DriveLicenseWindowDialog : UIDialog<DriveLicenseWindowDialog>
     public override void Update()
     {
         base.Update();
+        if (!startCountDown) return;
         curTime += Time.deltaTime;
-        // Each time 3 seconds pass while shown, the out animation plays. If the clip takes longer
-        // than that, it can restart before it ends.
+        // Once 3 seconds pass after the show, the out animation plays, once.
         if(curTime > Close_Time){
             curTime = 0;
             startCountDown = false;

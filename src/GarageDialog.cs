@@ -589,6 +589,7 @@ public class GarageDialog : UIDialog<GarageDialog>
             if (!temp.Value) continue;
             if (!_listLimitVehicles.Contains(temp.Key)) continue;
             SaveDataManager.Instance.Data.DicVehicleUnlockByPassLevel.Remove(temp.Key);
+            i--;
             _currentVehicleIndex = _listLimitVehicles.FindIndex(x => x == temp.Key);
             ChangeExhibitionVehicle(_currentVehicleIndex);
             SaveDataManager.Instance.OwnVehicle(temp.Key);
@@ -862,10 +863,9 @@ public class GarageDialog : UIDialog<GarageDialog>
 
     private int NavigateToLevelVehicle(VehicleContent.VehicleLevels vehicleLevels)
     {
-        // Jumps to the first vehicle of that level in the global grouping. If that vehicle is
-        // filtered out, index 0 is used instead of another vehicle of the same level. A level with
-        // no group throws.
-        VehicleManager.Vehicles vehicle = VehicleManager.Instance.DicVehicleGroupByLevel[vehicleLevels][0];
+        // Jumps to the first vehicle of that level in the global grouping that the list shows; with
+        // none shown (None), index 0 is used. A level with no group throws.
+        VehicleManager.Vehicles vehicle = VehicleManager.Instance.DicVehicleGroupByLevel[vehicleLevels].Find(x => _listLimitVehicles.Contains(x));
         int index = _listLimitVehicles.FindIndex(x => x == vehicle);
         if (index < 0) return 0;
         return index;

@@ -186,6 +186,7 @@ public class GuideWindowDialog : UIDialog<GuideWindowDialog>
     {
         objGuideGearD.SetActive(false);
         objGuideGearP.SetActive(false);
+        objGuideBrake.SetActive(false);
 
         objPointingGuide.SetActive(false);
         objPointingGuideGearD.SetActive(false);

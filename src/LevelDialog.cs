@@ -468,7 +468,7 @@ public class LevelDialog : UIDialog<LevelDialog>
 
         if (!hasLevelSelect)
         {
-            _parentNodeRect.anchoredPosition = new Vector2(_parentNodeRect.anchoredPosition.x, _parentNodeRect.anchoredPosition.y);
+            _parentNodeRect.anchoredPosition = new Vector2(0, _parentNodeRect.anchoredPosition.y);
         }
     }
 

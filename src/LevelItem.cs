@@ -251,7 +251,7 @@ public class LevelItem : UIComponet
     /// <param name="isShow"></param>
     public void IsShowConnectLine(bool isShow)
     {
-        _objConnectLine.SetActive(false);
+        _objConnectLine.SetActive(isShow);
     }
 
     /// <summary>
