@@ -190,7 +190,7 @@ namespace CitySimulation
 		/// <param name="exhibitionVehicleNode">展厅车辆挂载节点</param>
 		public void AsynceInstantialShowVehicle(GameObject exhibitionVehicleNode, System.Action<VehicleData> callBack)
 		{
-			// Only the first call starts a request. Nothing in this class clears asyncInstantiate,
+			// Only the first call starts a request until DestroyExhiVehicle clears asyncInstantiate,
 			// so later calls return at once and their callbacks never run.
 			if(asyncInstantiate!=null){
 				return;
@@ -267,6 +267,7 @@ namespace CitySimulation
 		public void DestroyExhiVehicle()
 		{
 			Object.Destroy(ExhibitionVehicleObj);
+			asyncInstantiate = null;
 		}
 		/// <summary>
 		/// 销毁游戏主界面的SUV车辆游戏对象
@@ -292,10 +293,10 @@ namespace CitySimulation
 		/// </summary>
 		public bool UpdateAttribute()
 		{
-			if(SaveDataManager.Instance.Data.VehicleSaveDatas[vehicleId].ImpactTimesLevel < vehicleContent.ImpactTimes.Count){
+			if(SaveDataManager.Instance.Data.VehicleSaveDatas[vehicleId].SpeedLevel < vehicleContent.SpeedLevelShow.Count - 1){
 				SaveDataManager.Instance.UpdateSpeed(vehicleId);
 			}
-			if(SaveDataManager.Instance.Data.VehicleSaveDatas[vehicleId].IncreaseGameTimesLevel < vehicleContent.IncreaseGameTimes.Count){
+			if(SaveDataManager.Instance.Data.VehicleSaveDatas[vehicleId].ControlLevel < vehicleContent.ControlLevelShow.Count - 1){
 				SaveDataManager.Instance.UpdateControl(vehicleId);
 			}
 			// The result is SetAttribute's: false once the speed level is at the top.
@@ -308,7 +309,7 @@ namespace CitySimulation
 		/// <returns><c>true</c>, if amact times was upgraded, <c>false</c> otherwise.</returns>
 		public bool UpgradeImactTimes()
 		{
-			if(SaveDataManager.Instance.Data.VehicleSaveDatas[vehicleId].ImpactTimesLevel < MaxImpactTimes){
+			if(SaveDataManager.Instance.Data.VehicleSaveDatas[vehicleId].ImpactTimesLevel < vehicleContent.ImpactTimes.Count - 1){
 				SaveDataManager.Instance.UpgradeImpactTimes(vehicleId);
 			}
 			// False once the impact level is the last entry of ImpactTimes.
@@ -320,7 +321,7 @@ namespace CitySimulation
 		/// <returns><c>true</c>, if inrease game times was upgraded, <c>false</c> otherwise.</returns>
 		public bool UpgradeInreaseGameTimes()
 		{
-			if(SaveDataManager.Instance.Data.VehicleSaveDatas[vehicleId].IncreaseGameTimesLevel < MaxIncreaseGameTimes){
+			if(SaveDataManager.Instance.Data.VehicleSaveDatas[vehicleId].IncreaseGameTimesLevel < vehicleContent.IncreaseGameTimes.Count - 1){
 				SaveDataManager.Instance.UpgradeIncreaseGameTimes(vehicleId);
 			}
 			return SetIncreaseTimes();

@@ -334,9 +334,8 @@ namespace CitySimulation
 
         /// <summary>
         /// Loads one content entry per call so the work can be spread across frames. It returns the
-        /// next index, or -1 when loading is done or the index is out of range. For a row that is
-        /// not loaded it returns -2 without moving on, so the caller has to advance the index
-        /// itself.
+        /// next index, or -1 when loading is done or the index is out of range. A row that is not
+        /// loaded is passed over, and the index still moves on.
         /// </summary>
         public int LoadVehicle(int index)
         {
@@ -347,11 +346,10 @@ namespace CitySimulation
             var kvp = ContentManager.Instance.DicVehicleContents.ElementAt(index);
             if (!kvp.Value.IsLoad)
             {
-                return -2;
-
+                // Nothing to load, but the steps below still run, so a last row that is not
+                // loaded still builds the final dictionary.
             }
-
-            if (kvp.Value.IsUse)
+            else if (kvp.Value.IsUse)
             {
                 VehicleData vehicleData = new VehicleData(kvp.Key, kvp.Value);
 
@@ -792,9 +790,9 @@ namespace CitySimulation
             {
                 HideVehicle();
 
-                // The vehicle is looked up as a child named after the enum value. Find returns
-                // null if there is no such child, and then .gameObject throws.
-                CurVehicleObj = Instance.transform.Find(vehicle.ToString()).gameObject;
+                // The vehicle is looked up under the Vehicles node as a child named after the enum
+                // value. Find returns null if there is no such child, and then .gameObject throws.
+                CurVehicleObj = VehicleNode.transform.Find(vehicle.ToString()).gameObject;
 
             }
 

@@ -88,6 +88,27 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void UpgradesStopAtTheTopLevelWhenBuyIsTappedAgain()
+        {
+            using PlayerRun player = new PlayerRun();
+            File.WriteAllText(Path.Combine(player.DataFolder, "PlayerPrefs.txt"), "GuideStep\t4\nMoney\t2500\nTicket\t30\n");
+            // Tickets pay durability (Buy2) and coins the time bonus (Buy1): three taps before the window closes.
+            string output = player.Run(ToGarage.Then("click ObtainCarPart/BtnBuy", "wait 1", "click GetCarDialog/BtnSure", "wait 2",
+                "click AttributeDurablePart/BtnUpgrade", "wait 1",
+                "click UpgradeWindowDialog/UIWindow/BtnBuy2", "click UpgradeWindowDialog/UIWindow/BtnBuy2", "click UpgradeWindowDialog/UIWindow/BtnBuy2", "wait 2",
+                "click AttributeTimePart/BtnUpgrade", "wait 1",
+                "click UpgradeWindowDialog/UIWindow/BtnBuy1", "click UpgradeWindowDialog/UIWindow/BtnBuy1", "click UpgradeWindowDialog/UIWindow/BtnBuy1", "wait 2",
+                "show GarageDialog/BottomPart"));
+            DataVersion10.VehicleSaveData car = SaveFile.Read(player.DataFolder).VehicleSaveDatas[CitySimulation.VehicleManager.Vehicles.FreeLife];
+
+            // Both tables hold three levels; the third tap finds the top level and costs nothing.
+            Assert.Equal(2, car.ImpactTimesLevel);
+            Assert.Equal(2, car.IncreaseGameTimesLevel);
+            Assert.Contains("AttributeDurablePart/TxtValue: \"<color=#A9EB10FF>5</color>/5\"", output);
+            Assert.Contains("AttributeTimePart/TxtValue: \"<color=#A9EB10FF>20%</color>/20%\"", output);
+        }
+
+        [Fact]
         public void InteriorWindowSwitchesTabs()
         {
             using PlayerRun player = new PlayerRun();
