@@ -118,7 +118,7 @@ public class LevelContent : BaseContent
         PaddingUnlockId(ref ListUnlockId, rowData[++j]);
         Path = rowData[++j].ToString();//地图预设路径
         GamingScene = GamingSceneStringToEnum(rowData[++j]);//是否临时夜景模式
-        TimeLimit = float.Parse(rowData[++j].ToString());//时间限制
+        TimeLimit = float.Parse(rowData[++j].ToString(), System.Globalization.CultureInfo.InvariantCulture);//时间限制
         TaskNums = int.Parse(rowData[++j]);//任务数量
         VehicleTypeLimit = VehicleContent.VehicleTypeStringToEnum(rowData[++j].ToString());
         BonusVehicleType = VehicleContent.VehicleTypeStringToEnum(rowData[++j].ToString());//奖励车

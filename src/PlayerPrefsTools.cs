@@ -542,8 +542,8 @@ public class PlayerPrefsTools
     }
 
     /// <summary>
-    /// Clears only the GameConfig counters; the stored Times* keys keep their values. Also marks
-    /// today as the first launch.
+    /// Clears the GameConfig counters and the stored Times* keys that AddAdTimes counts on from.
+    /// Also marks today as the first launch.
     /// </summary>
     public static void RefreshAdTimes()
     {
@@ -554,6 +554,13 @@ public class PlayerPrefsTools
         GameConfig.Times_FreeMoneyAndTicket = 0;
         GameConfig.Times_FreeResurrection = 0;
         GameConfig.Times_FreeExtraTime = 0;
+        PlayerPrefs.SetInt("TimesFailRestart", 0);
+        PlayerPrefs.SetInt("TimesFreeMoney", 0);
+        PlayerPrefs.SetInt("TimesFreeTicket", 0);
+        PlayerPrefs.SetInt("TimesFreeEnergy", 0);
+        PlayerPrefs.SetInt("TimesFreeMoneyAndTicket", 0);
+        PlayerPrefs.SetInt("TimesFreeResurrection", 0);
+        PlayerPrefs.SetInt("TimesExtraTime", 0);
         IsFirstInToday = true;
     }
 

@@ -72,7 +72,7 @@ public class RechargeContent : BaseContent
         Name = int.Parse(rowData[++index]);
         Type = UtilsTools.ReturnEnumType<RechargeType>(rowData[++index]);
         GetNums = int.Parse(rowData[++index]);
-        Cost = float.Parse(rowData[++index]);
+        Cost = float.Parse(rowData[++index], System.Globalization.CultureInfo.InvariantCulture);
         ProductId = rowData[++index];
         ImgType = UtilsTools.ReturnEnumType<RechargeImgType>(rowData[++index]);
     }

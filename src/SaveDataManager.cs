@@ -198,6 +198,16 @@ public class SaveDataManager
 
                 break;
 
+            default:
+
+                // A version this build does not know, e.g. one written by a later build, is read
+                // as the current one.
+                newData = ReadDataTo<DataVersion10.SaveDataContent>();
+
+                nextTargetVersion = SaveDataVersion.Version10;
+
+                break;
+
 
 
         }
@@ -549,6 +559,9 @@ public class SaveDataManager
 
     public event OnValueChangeEventHandle EnergyReduceEvent;
 
+    // Energy before the last change, so WhenEnergyReduce can tell a reduction from full.
+    private int _energyBeforeChange;
+
 
 
     public int Energy
@@ -586,6 +599,8 @@ public class SaveDataManager
 
 
         }
+
+        _energyBeforeChange = Data.Energy;
 
         Data.Energy = currentEnergy;
 
@@ -772,7 +787,7 @@ public class SaveDataManager
 
         //扣除体力，体力从满值减少，开始计算恢复时间
 
-        if (Energy == 9)
+        if (Energy < 10 && _energyBeforeChange >= 10)
 
             Data.LastRecoveryEnergyTime = System.DateTime.Now;
 

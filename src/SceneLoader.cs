@@ -40,9 +40,8 @@ public class SceneLoader : MonoBehaviour {
         _stage = Stage.Four;
         _curProcess = curProcess;
         // Maps the async progress onto a target that starts at curProcess + 0.05. For example,
-        // from 0.3 the factor is 0.6 / 0.9 * 10 ≈ 6.67, so progress 0.09 already gives a target of
-        // about 0.95.
-        _aimProcessCoe = (0.9f - _curProcess) / 0.9f * 10f;
+        // from 0.3 the factor is 0.6 / 0.9 ≈ 0.67, so progress 0.9 gives a target of 0.95.
+        _aimProcessCoe = (0.9f - _curProcess) / 0.9f;
         _aimProcessOffset = _curProcess + 0.05f;
         _asyncOperation = SceneManager.Instance.LoadSceneAsync(nextSceneName);
         // Holding activation keeps the new scene from replacing the current one until ShowScene is

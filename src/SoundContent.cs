@@ -43,8 +43,8 @@ public class SoundContent : BaseContent
     public float MaxDis;
 
     /// <summary>
-    /// Column 1 is skipped. The parses throw on empty or malformed cells, and float.Parse follows
-    /// the current culture's decimal separator.
+    /// Column 1 is skipped. The parses throw on empty or malformed cells, and float.Parse reads a
+    /// point as the decimal separator whatever the device's region.
     /// </summary>
     public override void FormatTxtData(List<string> rowData)
     {
@@ -54,9 +54,9 @@ public class SoundContent : BaseContent
         SoundType = (SoundType)int.Parse(rowData[3]);
         IsPlayAwake = ContentTools.FormatStringToBool(rowData[4]);
         IsLoop = ContentTools.FormatStringToBool(rowData[5]);
-        Volume = float.Parse(rowData[6]);
-        SpatialBlend = float.Parse(rowData[7]);
-        MinDis = float.Parse(rowData[8]);
-        MaxDis = float.Parse(rowData[9]);
+        Volume = float.Parse(rowData[6], System.Globalization.CultureInfo.InvariantCulture);
+        SpatialBlend = float.Parse(rowData[7], System.Globalization.CultureInfo.InvariantCulture);
+        MinDis = float.Parse(rowData[8], System.Globalization.CultureInfo.InvariantCulture);
+        MaxDis = float.Parse(rowData[9], System.Globalization.CultureInfo.InvariantCulture);
     }
 }

@@ -151,10 +151,14 @@ public class SoundData {
     }
 
     /// <summary>
-    /// Detaches from TimerManager's update event and stops the source.
+    /// Detaches from TimerManager's update event, stops a volume fade and stops the source.
     /// </summary>
     public void WhenLoaderDestroy()
     {
+        if (_coroutineLerp != null)
+        {
+            TimerManager.Instance.StopCoroutine(_coroutineLerp);
+        }
         InterruptLerpStop();
     }
 }

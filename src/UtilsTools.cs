@@ -98,7 +98,7 @@ public static class UtilsTools
 
     public static List<float> GetFloatDatasFromSign(string str, string sign)
     {
-        return GetDatasFromSign(str, sign).Select(float.Parse).ToList();
+        return GetDatasFromSign(str, sign).Select(value => float.Parse(value, System.Globalization.CultureInfo.InvariantCulture)).ToList();
     }
 
     /// <summary>

@@ -43,6 +43,21 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void FreeVideoIsOfferedAgainOnANewDayAndCountedFromNought()
+        {
+            using PlayerRun player = new PlayerRun { Options = ["--video"] };
+            string[] watchFreeTickets = { PlayerRun.Boot, "click StartDialog/UIWindow/BtnStart", "wait 2",
+                "click MainDialog/TopPart/InfoTicket/BtnGet", "wait 1", "click Free/BtnVideo", "wait 1", "send AlneNorSdkCallback VedioPlayedCallback 0", "wait 1" };
+            player.Run(watchFreeTickets);
+            SaveFile.Change(player.DataFolder, data => data.LoginTime = DateTime.Today.AddDays(-1));
+            string output = player.Run(watchFreeTickets.Then("show InfoTicket/TxtValue"));
+
+            // Yesterday's video leaves today's free row offered, and today's one counts as one.
+            Assert.Equal("TxtValue: \"40\"", output.Trim());
+            Assert.Contains("TimesFreeTicket\t1", File.ReadAllLines(Path.Combine(player.DataFolder, "PlayerPrefs.txt")));
+        }
+
+        [Fact]
         public void ExitDialogAnsweredOneQuitsTheGame()
         {
             using PlayerRun player = new PlayerRun();

@@ -20,6 +20,11 @@ namespace Game.Tests
         /// </summary>
         public string[] Options { get; init; } = [];
 
+        /// <summary>
+        /// The device's region as a locale, e.g. fr_FR.UTF-8; unset, the machine's own.
+        /// </summary>
+        public string Locale { get; init; }
+
         public string Run(params string[] commands)
         {
             ProcessStartInfo start = new ProcessStartInfo("dotnet")
@@ -34,6 +39,10 @@ namespace Game.Tests
             foreach (string option in Options)
             {
                 start.ArgumentList.Add(option);
+            }
+            if (Locale != null)
+            {
+                start.Environment["LC_ALL"] = Locale;
             }
             using Process process = Process.Start(start);
             Task<string> errors = process.StandardError.ReadToEndAsync();

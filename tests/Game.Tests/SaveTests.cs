@@ -65,6 +65,22 @@ namespace Game.Tests
             Assert.True(data.LevelDatas.ContainsKey(1001) && data.LevelDatas.ContainsKey(2001));
             Assert.Contains("BtnStart: button", output);
         }
+
+        [Fact]
+        public void SaveStampedWithAnUnknownVersionIsReadAsTheCurrentOne()
+        {
+            using PlayerRun player = new PlayerRun();
+            player.Run(PlayerRun.Boot);
+            DateTime firstLogin = SaveFile.Read(player.DataFolder).FirstLoginTime;
+            string prefs = Path.Combine(player.DataFolder, "PlayerPrefs.txt");
+            File.WriteAllText(prefs, File.ReadAllText(prefs).Replace("SaveDataVersion\t10", "SaveDataVersion\t11"));
+
+            string output = player.Run(PlayerRun.Boot, "show StartDialog/UIWindow/BtnStart");
+
+            Assert.Contains("BtnStart: button", output);
+            Assert.Contains("SaveDataVersion\t10", File.ReadAllLines(prefs));
+            Assert.Equal(firstLogin, SaveFile.Read(player.DataFolder).FirstLoginTime);
+        }
     }
 
     /// <summary>
