@@ -151,8 +151,6 @@ public class CarPhoneInput : MonoBehaviour
                 break;
             case TransmissionGearSelector.N:
                 tempThrottleAxis = 0;
-                // N zeroes the foot brake as well, so the brake pedal has no effect in neutral.
-                tempBakeAxis = 0;
                 break;
             default:
                 break;

@@ -299,11 +299,16 @@ public class ControlGear : MonoBehaviour
         {
             try
             {
-                // GearFingerId, a pointer id, is passed as the touch index. An index out of range
-                // makes GetTouch throw; the catch logs it and skips this step.
+                // GearFingerId is a pointer id: the fingerId of a touch, or below 0 for the mouse.
+                // A finger not listed this step leaves the handle where it is.
+                int touchIndex = Array.FindIndex(Input.touches, touch => touch.fingerId == GearFingerId);
+                if (GearFingerId >= 0 && touchIndex < 0)
+                {
+                    return;
+                }
                 Vector3 mousePosV3_pushGear =
-                    UIManager.Instance.UiCamera.ScreenToWorldPoint(
-                        Input.GetTouch(GearFingerId).position); //触摸屏幕，将摄像机坐标转化为世界坐标
+                    UIManager.Instance.UiCamera.ScreenToWorldPoint(touchIndex < 0 ? Input.mousePosition :
+                        (Vector3)Input.GetTouch(touchIndex).position); //触摸屏幕，将摄像机坐标转化为世界坐标
                 // Dragging follows the finger much faster, with a factor of deltaTime * 45, e.g.
                 // 0.9 of the gap at 0.02 s. The target is clamped between D and P.
                 Gear.transform.position = new Vector3(gearPosX,
@@ -397,7 +402,7 @@ public class ControlGear : MonoBehaviour
     /// </summary>
     private void SetGearStay()
     {
-        // If the handle is near no slot, P is reported while GearStayTrans keeps its previous
+        // If the handle is near no slot, nothing is reported and GearStayTrans keeps its previous
         // target.
         TransmissionGearSelector gearType = TransmissionGearSelector.P;
         if (Mathf.Abs(Gear.transform.position.y - GearD.transform.position.y) < LightShowDistance)
@@ -419,6 +424,10 @@ public class ControlGear : MonoBehaviour
         {
             GearStayTrans = GearN.transform;
             gearType = TransmissionGearSelector.N;
+        }
+        else
+        {
+            return;
         }
 
         if (VehicleManager.Instance.CurGearBox != null)
@@ -461,6 +470,11 @@ public class ControlGear : MonoBehaviour
 
     private void GearPointerEvent(PointerEventData eventData, EventState gearControlState)
     {
+        // Locked on P, the lever takes no drag until UnlockOnP.
+        if (isLockOnP)
+        {
+            return;
+        }
         switch (gearControlState)
         {
             case EventState.PutDown:
@@ -490,6 +504,11 @@ public class ControlGear : MonoBehaviour
     private void GearsPointerEvent(PointerEventData eventData, PointerHandleEvent pointerHandle,
         EventState gearControlState)
     {
+        // Locked on P, no slot can be tapped either.
+        if (isLockOnP)
+        {
+            return;
+        }
         // While dragging, passing over a slot selects it. At rest, or while gliding after a tap,
         // tapping a slot starts a glide there. Once released (Available), slot touches are ignored
         // until the handle settles.

@@ -17,6 +17,9 @@ namespace UnityEngine
 
         public static int touchCount => _touches.Length;
 
+        /// <summary>No mouse here: the start's pointers are touches.</summary>
+        public static Vector3 mousePosition => Vector3.zero;
+
         public static Touch GetTouch(int index)
         {
             return _touches[index];

@@ -30,6 +30,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void LeverDraggedFromDToNLetsTheCarRollOnAndTheBrakeHoldsItThere()
+        {
+            using PlayerRun player = new PlayerRun();
+            Career.PrepareDriver(player, 10);
+            string output = Career.DriveLevelOne(player, "click " + Career.GearD, "down " + Career.Gas, "wait 1", "up " + Career.Gas,
+                "drag ControlGear/Gear 0 40", "pos ControlGear/Gear", "wait 0.5", "pos Car(Clone)", "wait 0.5", "pos Car(Clone)",
+                "down " + Career.Brake, "wait 0.5", "pos Car(Clone)", "wait 0.5", "pos Car(Clone)");
+            float[] z = Career.Z(output, "Car(Clone)");
+
+            // The handle rests on N, and passing the gap on its way there put the car in no P: it rolls on.
+            Assert.StartsWith("ControlGear/Gear: pos 0.00 -20.00", output);
+            Assert.True(z[1] > z[0] + 0.2f, output);
+            // The brake works in N too.
+            Assert.Equal(z[2], z[3]);
+        }
+
+        [Fact]
         public void SteeringWheelTurnsTheCar()
         {
             using PlayerRun player = new PlayerRun();
