@@ -631,8 +631,8 @@ public class GameManager : BaseSinglton<GameManager>
         listMissionParkingItem[_currentMission].OnUnMeetTheTaskHandle+= UIDialog<GameDialog>.Instance.InTheTask;
         listMissionParkingItem[_currentMission].OnMeetTheTaskHandle+= UIDialog<GameDialog>.Instance.TaskReadyComplete;
         OnCompleteCurrentTaskHandle += NextMission;
-        listMissionParkingItem[_currentMission].OnUnMeetTheTaskHandle+=()=>TaskStatusChange(MissionState.InTheTask);
-        listMissionParkingItem[_currentMission].OnMeetTheTaskHandle += ()=>TaskStatusChange(MissionState.ReadyComplete);
+        listMissionParkingItem[_currentMission].OnUnMeetTheTaskHandle+=TaskInTheTask;
+        listMissionParkingItem[_currentMission].OnMeetTheTaskHandle += TaskReadyComplete;
         // The timeout handler and the timer display exist only while a target is bound. Between
         // targets and after a failure both are null, so the countdown shows nothing and cannot
         // fail the level.
@@ -647,8 +647,8 @@ public class GameManager : BaseSinglton<GameManager>
         //解除临时相关状态
         listMissionParkingItem[_currentMission].OnUnMeetTheTaskHandle -= UIDialog<GameDialog>.Instance.InTheTask;
         listMissionParkingItem[_currentMission].OnMeetTheTaskHandle -= UIDialog<GameDialog>.Instance.TaskReadyComplete;
-        listMissionParkingItem[_currentMission].OnUnMeetTheTaskHandle -= () => TaskStatusChange(MissionState.InTheTask);
-        listMissionParkingItem[_currentMission].OnMeetTheTaskHandle -= () => TaskStatusChange(MissionState.ReadyComplete);
+        listMissionParkingItem[_currentMission].OnUnMeetTheTaskHandle -= TaskInTheTask;
+        listMissionParkingItem[_currentMission].OnMeetTheTaskHandle -= TaskReadyComplete;
         // Assigning null drops every subscriber, including any added outside this class.
         OnCompleteCurrentTaskHandle = null;
         TimeOverHandle = null;
@@ -847,6 +847,14 @@ public class GameManager : BaseSinglton<GameManager>
             CitySimulation.VehicleManager.Instance.CurVehicleImpact.CanImpact = true;
             _isCountDownTime = true;
         }, null);
+    }
+    private void TaskInTheTask()
+    {
+        TaskStatusChange(MissionState.InTheTask);
+    }
+    private void TaskReadyComplete()
+    {
+        TaskStatusChange(MissionState.ReadyComplete);
     }
     /// <summary>
     /// 临时停车任务状态发生变化
@@ -1091,7 +1099,9 @@ public class GameManager : BaseSinglton<GameManager>
         {
             _countDownTime = 3;
         }
-        if (Input.GetKeyDown(KeyCode.V))
+        // Only while a level's clock runs: GameStateChange is null before the first level, and
+        // a passed, failed or left level has nothing left to win.
+        if (Input.GetKeyDown(KeyCode.V) && _isCountDownTime)
         {
             GameStateChange.Invoke(GameDialog.GameDialogState.Parking, () => {
                 //胜利流程

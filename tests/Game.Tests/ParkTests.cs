@@ -32,6 +32,25 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void DrivingBackIntoAFinishedBayCompletesNotTheNext()
+        {
+            using PlayerRun player = new PlayerRun();
+            Career.Prepare(player, 4, 1008, "", 1009);
+            // Level 9's first bay, parked in near its back edge, then left and entered again
+            // before it hides.
+            string output = player.Run(Career.ToLevel.Then(
+                "click " + Career.GearD, "down " + Career.Gas, "wait 2.7", "up " + Career.Gas, "down " + Career.Brake, "up " + Career.Brake, "pos Car(Clone)", "click " + Career.GearP, "pos Car(Clone)",
+                "click " + Career.GearR, "down " + Career.Gas, "wait 0.7", "up " + Career.Gas, "pos Car(Clone)", "click " + Career.GearD, "down " + Career.Gas, "wait 0.5", "up " + Career.Gas, "pos Car(Clone)",
+                "down " + Career.Brake, "up " + Career.Brake, "click " + Career.GearP, "wait 4", "show SuccessWindowDialog", "pos TaskParking(Clone)/TaskParkingCurrent"));
+
+            // Parked with the back wheels just inside, backed out at 4.15 and in again: the second bay is
+            // still the target, and the level goes on.
+            Assert.Equal(new[] { 4.32f, 4.37f, 4.15f, 4.21f }, Career.Z(output, "Car(Clone)"));
+            Assert.Contains("error: no active object SuccessWindowDialog", output);
+            Assert.Contains("TaskParkingCurrent: pos 0.00 0.00 11.50", output);
+        }
+
+        [Fact]
         public void CrashingRespawnsTheCarAndRunningOutOfTimeFailsTheLevel()
         {
             using PlayerRun player = new PlayerRun();
