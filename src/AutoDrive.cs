@@ -206,9 +206,10 @@ public class AutoDrive : MonoBehaviour
                         WheelCollider[] array = wheelColliders;
                         foreach (WheelCollider wheelCollider in array)
                         {
-                            // Motor torque stays negative here while state returns to Foward; the
-                            // rear branch is what restores forward torque later.
-                            wheelCollider.motorTorque = -1500f;
+                            // The blocker cleared before the car backed off: drive on forward and
+                            // release the brake set when it was met.
+                            wheelCollider.motorTorque = 1500f;
+                            wheelCollider.brakeTorque = 0f;
                         }
                         continue;
                     }
@@ -293,6 +294,7 @@ public class AutoDrive : MonoBehaviour
                     foreach (WheelCollider wheelCollider in array)
                     {
                         wheelCollider.motorTorque = 1500f;
+                        wheelCollider.brakeTorque = 0f;
                     }
                     continue;
                 }

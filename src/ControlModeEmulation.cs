@@ -103,12 +103,12 @@ public class ControlModeEmulation : MonoBehaviour, IControlMode
 
     public void AllowInteract()
     {
-        _isVisble = false;
+        _isVisble = true;
     }
 
     public void DisAllowInteract()
     {
-        _isVisble = true;
+        _isVisble = false;
     }
 
     private float SteerAxis => SteerAngle / MAX_STEER_ANGLE;
